@@ -1,0 +1,17 @@
+[System.Serializable]
+public enum InventoryFeed
+{
+	DEBUG_ACTION,
+	BIRD_CAKE,
+	BREAD_CRUMB,
+	FRUITS,
+	NUTS,
+	GRAIN,
+	WORM,
+	INSECT,
+	SMALL_FISH,
+	/// <summary>
+	/// Count marker for the feeds, despite its name.
+	/// </summary>
+	COUNT_NUM_BIRDS,
+}

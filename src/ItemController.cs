@@ -1,0 +1,253 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Applies item purchases. Each purchase method is named exactly like its InventoryItem value.
+/// </summary>
+[Serializable]
+public class ItemController : MonoBehaviour
+{
+	public GameObject birdFolder;
+
+	public GameObject scenery;
+
+	public MeshFilter bushMesh;
+
+	public MeshFilter rockMesh;
+
+	public GameObject branchTarget6;
+
+	public GameObject branchTarget7;
+
+	public GameObject groundTarget9;
+
+	private ItemInventory ii;
+
+	private Hashtable[] item;
+
+	private object itemCond;
+
+	private FeedInventory fi;
+
+	public ItemController() : base()
+	{
+	}
+
+	/// <summary>
+	/// Scenery effects are not saved, so purchased items get their mesh, bird cap and microphone
+	/// reapplied on each start. Index 8 is BUSH, 9 is ROCK and 7 is MICROPHONE, matching SetItem.
+	/// </summary>
+	public virtual void Start()
+	{
+		fi = (FeedInventory)gameObject.GetComponent(typeof(FeedInventory));
+		ii = (ItemInventory)gameObject.GetComponent(typeof(ItemInventory));
+		// Sized to the inventory so getItem can index by enum value. Index 0 is never filled and
+		// returns null.
+		item = new Hashtable[ii.itemInventory.Length];
+		SetItem();
+		if (1 < ii.itemInventory[8])
+		{
+			setBush();
+			gameObject.SendMessage("birdMaxIncrease", (object)1);
+			gameObject.SendMessage("setButterflySpawn", (object)true);
+		}
+		if (1 < ii.itemInventory[9])
+		{
+			setRock();
+			gameObject.SendMessage("birdMaxIncrease", (object)1);
+		}
+		if (1 < ii.itemInventory[7])
+		{
+			gameObject.SendMessage("setUnlockMicrophone");
+		}
+	}
+
+	public virtual void Update()
+	{
+	}
+
+	/// <summary>
+	/// The string must match one of the purchase method names below.
+	/// </summary>
+	public virtual void checkItem(string item)
+	{
+		StartCoroutine(item, (object)true);
+	}
+
+	public virtual Hashtable getItem(InventoryItem i)
+	{
+		return item[(int)i];
+	}
+
+	/// <summary>
+	/// Purchases form a chain: each feed tool marks itself bought, then unlocks the next one. The
+	/// chain runs basket, net, sickle, trowel, pond.
+	/// </summary>
+	public virtual void BASKET()
+	{
+		fi.feedUnlock(InventoryFeed.NUTS);
+		// itemParchased only moves from stage 1, so a locked or already bought item is not
+		// changed.
+		ii.itemParchased(InventoryItem.BASKET);
+		ii.itemUnlock(InventoryItem.BUTTERFLY_NET);
+	}
+
+	public virtual void BUTTERFLY_NET()
+	{
+		fi.feedUnlock(InventoryFeed.INSECT);
+		ii.itemParchased(InventoryItem.BUTTERFLY_NET);
+		ii.itemUnlock(InventoryItem.SICKLE);
+	}
+
+	public virtual void SICKLE()
+	{
+		fi.feedUnlock(InventoryFeed.GRAIN);
+		ii.itemParchased(InventoryItem.SICKLE);
+		ii.itemUnlock(InventoryItem.TROWEL);
+	}
+
+	public virtual void TROWEL()
+	{
+		fi.feedUnlock(InventoryFeed.WORM);
+		ii.itemParchased(InventoryItem.TROWEL);
+		ii.itemUnlock(InventoryItem.POND_WATER);
+	}
+
+	public virtual void POND_WATER()
+	{
+		fi.feedUnlock(InventoryFeed.SMALL_FISH);
+		gameObject.SendMessage("ShowSceneryObject", (object)0);
+		ii.itemParchased(InventoryItem.POND_WATER);
+	}
+
+	/// <summary>
+	/// Each scenery item raises the on-screen bird limit by 1. Bush and rock together add 2.
+	/// </summary>
+	public virtual void BUSH()
+	{
+		ii.itemParchased(InventoryItem.BUSH);
+		gameObject.SendMessage("feedUnlockInfo", (object)"BUSH");
+		gameObject.SendMessage("birdMaxIncrease", (object)1);
+		setBush();
+		ii.itemUnlock(InventoryItem.ROCK);
+	}
+
+	public virtual void ROCK()
+	{
+		ii.itemParchased(InventoryItem.ROCK);
+		gameObject.SendMessage("feedUnlockInfo", (object)"ROCK");
+		gameObject.SendMessage("birdMaxIncrease", (object)1);
+		setRock();
+	}
+
+	public virtual void VAT()
+	{
+		ii.itemParchased(InventoryItem.VAT);
+		gameObject.SendMessage("feedUnlockInfo", (object)"VAT");
+		gameObject.SendMessage("feedPalletUnlock", (object)2);
+		ii.itemUnlock(InventoryItem.MICROPHONE);
+	}
+
+	public virtual void MICROPHONE()
+	{
+		ii.itemParchased(InventoryItem.MICROPHONE);
+		gameObject.SendMessage("feedUnlockInfo", (object)"MICROPHONE");
+		gameObject.SendMessage("setUnlockMicrophone");
+	}
+
+	/// <summary>
+	/// Slot numbers must equal the InventoryItem values, since getItem and the inventory both index
+	/// by them.
+	/// </summary>
+	public virtual void SetItem()
+	{
+		item[1] = (Hashtable)new Boo.Lang.Hash
+		{
+			{ "Type", (object)InventoryItem.BASKET },
+			{ "Exp", (object)"「木の実」を使用できる" },
+			{ "Cost", (object)100 },
+			{ "Cat", (object)ItemCat.FEED }
+		};
+		item[2] = (Hashtable)new Boo.Lang.Hash
+		{
+			{ "Type", (object)InventoryItem.BUTTERFLY_NET },
+			{ "Exp", (object)"「昆虫」を使用できる" },
+			{ "Cost", (object)500 },
+			{ "Cat", (object)ItemCat.FEED }
+		};
+		item[3] = (Hashtable)new Boo.Lang.Hash
+		{
+			{ "Type", (object)InventoryItem.SICKLE },
+			{ "Exp", (object)"「穀物」を使用できる" },
+			{ "Cost", (object)5000 },
+			{ "Cat", (object)ItemCat.FEED }
+		};
+		item[4] = (Hashtable)new Boo.Lang.Hash
+		{
+			{ "Type", (object)InventoryItem.TROWEL },
+			{ "Exp", (object)"「イモムシ」を使用できる" },
+			{ "Cost", (object)10000 },
+			{ "Cat", (object)ItemCat.FEED }
+		};
+		item[5] = (Hashtable)new Boo.Lang.Hash
+		{
+			{ "Type", (object)InventoryItem.POND_WATER },
+			{ "Exp", (object)"「魚介類」を使用できる" },
+			{ "Cost", (object)50000 },
+			{ "Cat", (object)ItemCat.FEED }
+		};
+		item[8] = (Hashtable)new Boo.Lang.Hash
+		{
+			{ "Type", (object)InventoryItem.BUSH },
+			{ "Exp", (object)"画面内の鳥の上限+1羽" },
+			{ "Cost", (object)1000 },
+			{ "Cat", (object)ItemCat.SCENERY }
+		};
+		item[9] = (Hashtable)new Boo.Lang.Hash
+		{
+			{ "Type", (object)InventoryItem.ROCK },
+			{ "Exp", (object)"画面内の鳥の上限+1羽" },
+			{ "Cost", (object)15000 },
+			{ "Cat", (object)ItemCat.SCENERY }
+		};
+		item[6] = (Hashtable)new Boo.Lang.Hash
+		{
+			{ "Type", (object)InventoryItem.VAT },
+			{ "Exp", (object)"材料を3つまで調合できる" },
+			{ "Cost", (object)7000 },
+			{ "Cat", (object)ItemCat.ITEM }
+		};
+		item[7] = (Hashtable)new Boo.Lang.Hash
+		{
+			{ "Type", (object)InventoryItem.MICROPHONE },
+			{ "Exp", (object)"小鳥の好むエサが分かる" },
+			{ "Cost", (object)25000 },
+			{ "Cat", (object)ItemCat.ITEM }
+		};
+	}
+
+	/// <summary>
+	/// A hidden copy of the prefab is made only to read its mesh, then destroyed. The scenery keeps
+	/// the copied mesh.
+	/// </summary>
+	public virtual void setBush()
+	{
+		MeshFilter meshFilter = (MeshFilter)UnityEngine.Object.Instantiate((UnityEngine.Object)bushMesh);
+		((MeshRenderer)meshFilter.gameObject.GetComponent(typeof(MeshRenderer))).enabled = false;
+		((MeshFilter)scenery.transform.GetComponent(typeof(MeshFilter))).mesh = meshFilter.mesh;
+		UnityEngine.Object.Destroy((UnityEngine.Object)meshFilter.gameObject);
+		// Activates the extra perch target that comes with this scenery.
+		groundTarget9.SetActive(true);
+	}
+
+	public virtual void setRock()
+	{
+		MeshFilter meshFilter = (MeshFilter)UnityEngine.Object.Instantiate((UnityEngine.Object)rockMesh);
+		((MeshRenderer)meshFilter.gameObject.GetComponent(typeof(MeshRenderer))).enabled = false;
+		((MeshFilter)scenery.transform.GetComponent(typeof(MeshFilter))).mesh = meshFilter.mesh;
+		UnityEngine.Object.Destroy((UnityEngine.Object)meshFilter.gameObject);
+		branchTarget6.SetActive(true);
+		branchTarget7.SetActive(true);
+	}
+}
