@@ -741,4 +741,18 @@ public class BirdController : MonoBehaviour
 			}	        
 		}	   
 	}      
+
+	// Species hooks: each is overridden, and called only, by the species controllers.
+	public virtual IEnumerator SpecialTweet(){ yield break; }
+	public virtual IEnumerator SpecialAction(){ yield break; }
+	public virtual IEnumerator Back(){ yield break; }
+	public virtual IEnumerator Trunk(){ yield break; }
+	public virtual IEnumerator Hovering(){ yield break; }
+	public virtual IEnumerator Dive(){ yield break; }
+	public virtual IEnumerator AfterLanding(){ yield break; }
+	public virtual IEnumerator searchBuddy(){ yield break; }
+	public virtual IEnumerator TurnFront(){ yield break; }
+	public virtual IEnumerator MoveSide(int dir){ yield break; }
+	public virtual void spacialAnimation(){ }
+	public virtual Quaternion getLookDirection(Quaternion q, Vector3 axis, Vector3 direction){ return q; }
 }

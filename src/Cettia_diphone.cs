@@ -32,7 +32,7 @@ public class Cettia_diphone : BirdController{
 		if(actRnd > status.tweetRate){
 			yield return StartCoroutine(Habit());
 			yield break;
-		}else if(actRnd < 0.2f && status.getBirdSex() == BirdController.SexTypes.M){
+		}else if(actRnd < 0.2f && status.getBirdSex() == SexTypes.M){
 			yield return StartCoroutine(SpecialTweet());
 			yield break;
 		}else{

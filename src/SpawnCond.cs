@@ -38,7 +38,7 @@ public class SpawnCond : MonoBehaviour {
 		bool result = false;
 		// Sparrows may appear only while the current feed is "BreadCrumb"; the string must match
 		// exactly.
-		if(gameController.getCurrentFeed () == "BreadCrumb"){
+		if(System.Array.IndexOf(gameController.getCurrentFeed (), "BreadCrumb") >= 0){
 			result = true;
 		}
 		return result;
