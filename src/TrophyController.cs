@@ -147,9 +147,8 @@ public class TrophyController : MonoBehaviour
 						ti.trophyAwake (InventoryTrophy.Trophy20);
 						ti.trophyUnlock (InventoryTrophy.Trophy20); //小鳥の名人解禁
 				}
-				// The test is strictly greater, so 21 achieved entries are needed, while the Act
-				// text for Trophy20 says 20.
-				if (trophyCount > 20) {  //小鳥の達人
+				// Twenty achieved entries award it, as the Act text for Trophy20 says.
+				if (trophyCount >= 20) {  //小鳥の達人
 						ti.trophyAchieve (InventoryTrophy.Trophy20);
 						ti.trophyAwake (InventoryTrophy.AllTrophyAchieve);
 						ti.trophyUnlock (InventoryTrophy.AllTrophyAchieve);
@@ -708,7 +707,7 @@ public class TrophyController : MonoBehaviour
 						} else if (birdStatus.sciName == "Zosterops japonicus") {
 								feedingFlg++;
 								flg [4] = true;
-						} else if (birdStatus.sciName == "Sitta_europaea") {
+						} else if (birdStatus.sciName == "Sitta europaea") {
 								feedingFlg++;
 								flg [5] = true;
 						}

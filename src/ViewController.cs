@@ -565,7 +565,7 @@ public class ViewController : MonoBehaviour {
 		// from the inventory index.
 		for(int unlock = 1; unlock < 69; unlock ++){
 			if(birds[unlock]>0){
-				arrUnlock.Add(unlock);
+				arrUnlock.Add((InventoryBird)unlock);
 				arrPre.Add(preloadBirds[unlock-1]);
 			}
 		}

@@ -90,7 +90,7 @@ namespace UnityEngine
 			Time.Advance(FrameStep);
 			List<MonoBehaviour> all = scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
 			foreach (MonoBehaviour b in all)
-				if (!b.started && Live(b) && b.enabled)
+				if (!b.started && Live(b) && b.enabled && !b.destroyQueued)
 				{
 					b.started = true;
 					Call(b, "Start", null, false);
