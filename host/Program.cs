@@ -176,7 +176,8 @@ public static class GameHost
 				List<string> items = new List<string>();
 				foreach (Transform t in panel.GetComponentsInChildren<Transform>())
 				{
-					if (t.localScale.x == 0 || (t.GetComponent<UIWidget>() != null && t.GetComponent<UIWidget>().alpha == 0)) continue;
+					UIWidget w = t.GetComponent<UIWidget>(); // a disabled widget is not drawn (the shop's lock icons)
+					if (t.localScale.x == 0 || (w != null && (w.alpha == 0 || !w.enabled))) continue;
 					UILabel l = t.GetComponent<UILabel>();
 					if (l != null && l.text != "") items.Add(t.name + " \"" + l.text.Replace("\n", " / ") + "\"");
 					UISprite s = t.GetComponent<UISprite>();
