@@ -118,6 +118,7 @@ public static class Scene
 		Btn("CloseFeedDialogButton", feedDialog, "OnCloseFeedDialog", 190, 150);
 		GameObject feedInfo = Off(Go("FeedInfoPanel", feedDialog, 0, -230));
 		Label("Label", feedInfo, "");
+		Sprite("Background", feedInfo, "feed_info"); // the hint is a fixed picture: show lists it while it is on
 
 		GameObject hudPanel = Go("HUDPanel", ui); // stays on: the "!" and "?" icons go under its parent
 		GameObject hud = Off(Go("HUD", hudPanel));

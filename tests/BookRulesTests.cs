@@ -34,6 +34,15 @@ public class BookRulesTests
 		Assert.Equal(new[] { trophy20, all }, new[] { ti.getTrophyValue(InventoryTrophy.Trophy20), ti.getTrophyValue(InventoryTrophy.AllTrophyAchieve) });
 	}
 
+	// Bought items come back from the save: the vat's third tray and the microphone's hint for an unrecorded bird's feed.
+	[Fact]
+	public void SavedVatAndMicrophoneGiveTrayThreeAndTheFeedHint()
+	{
+		Play.StartInGame("item_BASKET", "2", "item_VAT", "2", "item_MICROPHONE", "2", "feed_NUTS", "1", "bird_Hypsipetes_amaurotis_C", "1", "watchPoint", "100");
+		Play.Run("wait 1", "click StartButton", "wait 3", "click MixButton", "wait 0.5", "click Feed03Button", "wait 0.5", "click NUTS", "wait 0.5");
+		Assert.True(Play.Get<ViewController>().feedInfoPanel.activeSelf);
+	}
+
 	[Theory]
 	[InlineData(999990, 0, 100, 999999, 100)]
 	[InlineData(500, 9999990, 100, 600, 9999999)]
