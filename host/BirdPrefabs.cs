@@ -58,11 +58,27 @@ public static class BirdPrefabs
 				body.transform.parent = go.transform;
 				body.AddComponent<SkinnedMeshRenderer>().material = new Material { mainTexture = new Texture2D(1, 1) };
 
+				if (name == "Terpsiphone_atrocaudata_M") Tail(go);
+
 				string[] parts = name.Split('_');
 				Resources.Add("Birds/" + parts[0] + "_" + parts[1] + "/" + name, go);
 			}
 		}
 		finally { Engine.MakingAssets = wasMaking; }
+	}
+
+	/// <summary>The male's long tail: a mesh four levels under the bird, which TailMesh shows or hides at start.</summary>
+	static void Tail(GameObject bird)
+	{
+		Transform at = bird.transform;
+		foreach (string n in new[] { "Armature", "Hips", "TailBone", "Tail" })
+		{
+			GameObject g = new GameObject(n);
+			g.transform.parent = at;
+			at = g.transform;
+		}
+		at.gameObject.AddComponent<MeshRenderer>().enabled = false;
+		at.gameObject.AddComponent<TailMesh>();
 	}
 
 	static string[] Names(string list)
