@@ -12,6 +12,7 @@ public static class Play
 {
 	public static readonly List<string> Log = new List<string>();
 	public static string PrefsFile;
+	static HostOptions options;
 
 	/// <summary>A start on a save holding these keys (key, value pairs); none for a fresh install.</summary>
 	public static void Start(bool android = false, string downloads = null, params string[] saved)
@@ -22,7 +23,14 @@ public static class Play
 		List<string> lines = new List<string>();
 		for (int i = 0; i + 1 < saved.Length; i += 2) lines.Add(saved[i] + "\t" + saved[i + 1]);
 		File.WriteAllLines(PrefsFile, lines);
-		GameHost.Start(new HostOptions { Prefs = PrefsFile, Android = android, Downloads = downloads, Seed = 7, DataFolder = Path.Combine(Path.GetTempPath(), "game-data-tests") });
+		GameHost.Start(options = new HostOptions { Prefs = PrefsFile, Android = android, Downloads = downloads, Seed = 7, DataFolder = Path.Combine(Path.GetTempPath(), "game-data-tests") });
+	}
+
+	/// <summary>Starts again on the same save file, as a relaunch does (on a phone of that screen height).</summary>
+	public static void Restart(int height = 800)
+	{
+		options.Height = height;
+		GameHost.Start(options);
 	}
 
 	/// <summary>A start after the tutorial, with the update notice already seen.</summary>
