@@ -129,6 +129,7 @@ public class ItemController : MonoBehaviour
 		ii.itemParchased(InventoryItem.BUSH);
 		gameObject.SendMessage("feedUnlockInfo", (object)"BUSH");
 		gameObject.SendMessage("birdMaxIncrease", (object)1);
+		gameObject.SendMessage("setButterflySpawn", (object)true);
 		setBush();
 		ii.itemUnlock(InventoryItem.ROCK);
 	}
