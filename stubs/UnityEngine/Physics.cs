@@ -116,6 +116,13 @@ namespace UnityEngine
 	public static class Physics
 	{
 		static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+		static readonly bool[,] ignoredLayers = new bool[32, 32];
+
+		/// <summary>The layer collision matrix of the project settings: pairs of layers whose colliders never touch.</summary>
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		{
+			ignoredLayers[layer1, layer2] = ignoredLayers[layer2, layer1] = ignore;
+		}
 
 		internal static IEnumerable<Collider> All()
 		{
@@ -139,6 +146,7 @@ namespace UnityEngine
 				{
 					if (o == t || o.gameObject == t.gameObject || (o.isTrigger && o.GetInstanceID() < t.GetInstanceID() && now.Contains((o, t)))) continue;
 					if (!(o is CharacterController) && !(t.gameObject.GetComponent<CharacterController>() != null)) continue;
+					if (ignoredLayers[o.gameObject.layer, t.gameObject.layer]) continue;
 					if (!Overlap(t, o)) continue;
 					now.Add((t, o));
 					if (touching.Contains((t, o))) continue;
