@@ -191,6 +191,7 @@ public static class GameHost
 			BirdController c = b.GetComponent<BirdController>();
 			o.Add("bird " + b.name + " " + (c != null ? c.getActionStatus() : "") + " at " + b.transform.position);
 		}
+		foreach (GameObject b in GameObject.FindGameObjectsWithTag("Butterfly")) o.Add("butterfly at " + b.transform.position);
 		return string.Join(Environment.NewLine, o);
 	}
 
