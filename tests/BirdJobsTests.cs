@@ -116,4 +116,24 @@ public class BirdJobsTests
 		Assert.Equal(0, icons());
 		Assert.Equal(how == "tap", (bool)landed[1]);
 	}
+
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void WithTheBushBoughtButterfliesAppearNowAndThenAndFlyOff(bool boughtBefore)
+	{
+		if (boughtBefore) Play.StartInGame("item_BUSH", "2");
+		else Play.StartInGame("watchPoint", "1000");
+		Play.Run("wait 2", "click StartButton", "wait 1");
+		if (!boughtBefore)
+			Play.Run("click ItemShopButton", "wait 2", "click BUSH/PurchaseButton", "wait 2", "click FeedUnlockPanel/OkButton", "wait 1", "click ItemShopPanel/BackButton");
+		Func<GameObject[]> flies = () => GameObject.FindGameObjectsWithTag("Butterfly");
+		Assert.True(Until(() => flies().Length > 0, 60));
+		GameObject butterfly = flies()[0];
+		Vector3 at = butterfly.transform.position;
+		Assert.Equal("Butterfly", butterfly.transform.parent.name);
+		Play.Run("wait 1");
+		Assert.NotEqual(at, butterfly.transform.position);
+		Assert.True(Until(() => !butterfly, 2));
+	}
 }
