@@ -136,4 +136,22 @@ public class BirdJobsTests
 		Assert.NotEqual(at, butterfly.transform.position);
 		Assert.True(Until(() => !butterfly, 2));
 	}
+
+	[Theory]
+	[InlineData("Sitta_europaea_C", "GRAIN", "Sitta_europaea", "")] // trunk climbing
+	[InlineData("Cyanoptila_cyanomelana_M", "WORM", "Cyanoptila_cyanomelana", "")] // special song
+	[InlineData("Aegithalos_caudatus_C", "GRAIN", "Aegithalos_caudatus", "")] // hovering at the food
+	[InlineData("Ficedula_narcissina_M", "INSECT", "Ficedula_narcissina", "item_BUSH")] // flycatching
+	[InlineData("Alcedo_atthis_M", "SMALL_FISH", "Alcedo_atthis", "item_ROCK")] // diving from the rock
+	[InlineData("Lanius_bucephalus_M", "WORM", "Lanius_Hunting", "")] // hunting a sparrow
+	public void EachSpeciesRunsItsOwnBehaviourAndEarnsItsTrophy(string bird, string feed, string trophy, string item)
+	{
+		Play.StartInGame("currentFeed_0", feed, "feed_" + feed, "1", "feedGage", "100", "bird_Passer_montanus_C", "2",
+			"bird_" + bird, "2", "trophy_" + trophy, "2", item, "2");
+		Play.Run("wait 2", "click StartButton");
+		TrophyInventory trophies = Play.Get<TrophyInventory>();
+		InventoryTrophy earned = (InventoryTrophy)Enum.Parse(typeof(InventoryTrophy), trophy);
+		Assert.True(Until(() => trophies.getTrophyValue(earned) == 3, 600));
+		Assert.True(Play.Logged("[sound] TrophyAchieveSE"));
+	}
 }
