@@ -1,0 +1,111 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The rules the bird jobs rest on: feed matching, the same-species limit, perches, the feed gauge.</summary>
+public class BirdRulesTests
+{
+	/// <summary>
+	/// A game entered with no feed out (so nothing spawns on its own) and the tit unlocked, set to
+	/// come surely when its feeds match; the sparrow, who eats anything, seldom.
+	/// </summary>
+	static BirdStatus EnterWithTit(string feeds, int allowSameBird)
+	{
+		Play.StartInGame("bird_Passer_montanus_C", "2", "bird_Parus_minor_M", "1");
+		Play.Run("wait 2", "click StartButton", "wait 1");
+		GameObject[] prefabs = Play.Get<GameController>().getPreloadBirds();
+		prefabs[(int)InventoryBird.Passer_montanus_C - 1].GetComponent<BirdStatus>().spawnRate = 0.05f;
+		BirdStatus tit = prefabs[(int)InventoryBird.Parus_minor_M - 1].GetComponent<BirdStatus>();
+		tit.feeds = feeds.Split(',').Select(f => (InventoryFeed)Enum.Parse(typeof(InventoryFeed), f)).ToArray();
+		tit.spawnRate = 1;
+		tit.allowSameBird = allowSameBird;
+		return tit;
+	}
+
+	static int SpawnFiveAndCountTits(string trays)
+	{
+		string[] on = trays.Split(',');
+		for (int t = 0; t < 3; t++) Play.Get<GameController>().setCurrentFeed(t, t < on.Length ? on[t] : null);
+		for (int i = 0; i < 5; i++) Play.Get<BirdFactory>().spawnBird(); // the sparrow comes when the tit does not
+		return BirdJobsTests.Birds().Count(b => b.name.StartsWith("Parus_minor_M"));
+	}
+
+	[Theory]
+	[InlineData("NUTS", "NUTS", true)]
+	[InlineData("NUTS", "BREAD_CRUMB", false)]
+	[InlineData("NUTS,INSECT", "INSECT,NUTS", true)] // each feed on some tray, in any order
+	[InlineData("NUTS,NUTS", "NUTS", false)] // one tray does not serve two feeds
+	[InlineData("BIRD_CAKE", "NUTS,BREAD_CRUMB", true)] // cake: any two feeds out
+	[InlineData("BIRD_CAKE", "NUTS", false)]
+	public void ABirdComesOnlyWhenTheTraysHoldItsFeeds(string feeds, string trays, bool comes)
+	{
+		EnterWithTit(feeds, 3);
+		Assert.Equal(comes, SpawnFiveAndCountTits(trays) > 0);
+	}
+
+	[Theory]
+	[InlineData(1)]
+	[InlineData(2)]
+	public void NoMoreOfASpeciesComeOnceAllowSameBirdArePresent(int allowSameBird)
+	{
+		BirdStatus tit = EnterWithTit("NUTS", allowSameBird);
+		Assert.Equal(allowSameBird, SpawnFiveAndCountTits("NUTS"));
+		Assert.Equal(0, tit.getSpawnRate(Play.Get<BirdFactory>().getBirdsList()));
+	}
+
+	static object Field(object o, string name)
+	{
+		for (Type t = o.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+			if (f != null) return f.GetValue(o);
+		}
+		throw new ArgumentException(name);
+	}
+
+	[Theory]
+	[InlineData("leaves")]
+	[InlineData("falls")]
+	public void ABirdThatLeavesOrFallsFreesItsPerch(string how)
+	{
+		Play.StartInGame("currentFeed_0", "BREAD_CRUMB", "feedGage", "100");
+		BirdFactory factory = Play.Get<BirdFactory>();
+		Play.Run("wait 2", "click StartButton");
+		Assert.True(BirdJobsTests.Until(() => BirdJobsTests.Birds().Any(BirdJobsTests.Landed), 30));
+		GameObject bird = BirdJobsTests.Birds().First(BirdJobsTests.Landed);
+		BirdController life = bird.GetComponent<BirdController>();
+		bool[] perches = (bool[])Field(factory, life.getStandPos() == "Ground" ? "groundReservation" : "branchReservation");
+		int perch = (int)Field(life, "reserveNum");
+		Assert.True(perches[perch]);
+		if (how == "leaves")
+		{
+			bird.GetComponent<BirdStatus>().setShaked(true);
+			Assert.True(BirdJobsTests.Until(() => life.getActionStatus() == "FlyAway", 10));
+		}
+		else
+		{
+			bird.transform.position = new Vector3(0, -2, 0);
+			Play.Run("wait 0.1");
+			Assert.False(bird);
+			Assert.Equal(BirdJobsTests.Birds().Length, factory.getBirdCount());
+			Assert.Equal(BirdJobsTests.Birds().Length, BirdJobsTests.Names().Length);
+		}
+		Assert.False(perches[perch]);
+	}
+
+	[Theory]
+	[InlineData(90f, 30f, 100f, 100.1f)]
+	[InlineData(10f, -30f, 0f, 0.1f)]
+	public void TheFeedGaugeStaysWithin0And100(float saved, float change, float gauge, float bar)
+	{
+		Play.StartInGame("feedGage", saved.ToString(CultureInfo.InvariantCulture));
+		GameController game = Play.Get<GameController>();
+		game.setFeedCount(change);
+		Play.Run("wait 0.1");
+		Assert.Equal(gauge, game.getFeedCount());
+		Assert.Equal(bar, game.feedBar.localScale.x, 3);
+	}
+}
