@@ -36,7 +36,7 @@ public class BookJobsTests
 		Play.Run("click Passer_montanus_C", "wait 0.5");
 		Assert.Equal("Detail", vc.getViewState());
 		string[] shown = new[] { "BirdName", "SciName", "Feed", "Watch", "WP", "Season" }.Select(n => Text(vc.detailPanel, n)).ToArray();
-		Assert.Equal(new[] { "スズメ", "Passer montanus", "パンくず", "3", "10", "[留鳥]" }, shown);
+		Assert.Equal(new[] { "スズメ", "Passer montanus", "なんでも食べる", "3", "10", "[留鳥]" }, shown);
 		Assert.StartsWith("もっとも身近な小鳥", Text(vc.detailPanel, "Explain"));
 		Animation model = vc.bird.animation;
 		Assert.True(Time.timeScale == 0 && model.IsPlaying("Walk") && model["Walk"].time > 0);
