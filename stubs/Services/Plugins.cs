@@ -1,7 +1,6 @@
 // Stand-ins for two phone plug-ins the game calls: the ad plug-in (AdvertisementHandler) and the
-// posting plug-in (SocialConnector). No ad network and no social network here: each records the
-// request and prints it.
-using System;
+// posting plug-in (SocialConnector). No ad network and no social network here: each prints
+// what it is asked to do.
 using UnityEngine;
 
 public static class AdvertisementHandler
@@ -13,20 +12,15 @@ public static class AdvertisementHandler
 	public enum AnimationOutType { NONE, FADE_OUT, SLIDE_OUT }
 	public enum LevelOfDebug { NONE, LOW, FULL_DEBUG }
 
-	/// <summary>The banner last set up, or null.</summary>
-	public static string Banner;
-	public static bool Enabled;
 
 	public static void Instantiate(string publisherId, AdvSize size, AdvOrientation orientation, Position horizontal, Position vertical,
 		bool test, string keywords, AnimationInType animIn, AnimationOutType animOut, LevelOfDebug debug)
 	{
-		Banner = size + " " + orientation + " " + horizontal + "/" + vertical + " for " + publisherId;
-		Debug.Log("[ads] banner set up: " + Banner);
+		Debug.Log("[ads] banner set up: " + size + " " + orientation + " " + horizontal + "/" + vertical + " for " + publisherId);
 	}
 
 	public static void EnableAds()
 	{
-		Enabled = true;
 		Debug.Log("[ads] ads enabled");
 	}
 }
@@ -35,12 +29,8 @@ public static class SocialConnector
 {
 	public enum ServiceType { Twitter, Facebook }
 
-	/// <summary>The last post made, or null.</summary>
-	public static string LastPost;
-
 	public static void PostMessage(ServiceType type, string text, string url)
 	{
-		LastPost = type + ": " + text + " " + url;
-		Debug.Log("[post] " + LastPost);
+		Debug.Log("[post] " + type + ": " + text + " " + url);
 	}
 }

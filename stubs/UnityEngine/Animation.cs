@@ -8,7 +8,6 @@ namespace UnityEngine
 {
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 	public enum AnimationBlendMode { Blend, Additive }
-	public enum PlayMode { StopSameLayer, StopAll }
 
 	public class AnimationClip : Object
 	{
@@ -23,13 +22,11 @@ namespace UnityEngine
 		public string name;
 		public float time;
 		public float speed = 1;
-		public float weight;
 		public int layer;
 		public bool enabled;
 		public WrapMode wrapMode;
 		public AnimationBlendMode blendMode;
 		public float length { get { return clip.length; } }
-		public float normalizedTime { get { return time / length; } set { time = value * length; } }
 		internal WrapMode Mode
 		{
 			get { return wrapMode != WrapMode.Default ? wrapMode : clip.wrapMode != WrapMode.Default ? clip.wrapMode : owner.wrapMode; }
@@ -39,7 +36,6 @@ namespace UnityEngine
 	public class Animation : Behaviour, IEnumerable
 	{
 		public WrapMode wrapMode;
-		public bool playAutomatically = true;
 		public AnimationClip clip;
 		[System.NonSerialized] internal List<AnimationState> states = new List<AnimationState>();
 
@@ -53,28 +49,23 @@ namespace UnityEngine
 			if (this.clip == null) this.clip = clip;
 		}
 		public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s == null ? null : s.clip; }
-		public int GetClipCount() { return states.Count; }
 
 		public bool isPlaying { get { return states.Any(s => s.enabled); } }
 		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
 
 		public bool Play() { return clip != null && Play(states.First(s => s.clip == clip).name); }
-		public bool Play(string name) { return Play(name, PlayMode.StopSameLayer); }
-		public bool Play(string name, PlayMode mode)
+		public bool Play(string name)
 		{
 			AnimationState s = this[name];
 			if (s == null) return false;
-			foreach (AnimationState o in states) if (o != s && (mode == PlayMode.StopAll || o.layer == s.layer)) { o.enabled = false; o.time = 0; }
+			foreach (AnimationState o in states) if (o != s && o.layer == s.layer) { o.enabled = false; o.time = 0; }
 			if (!s.enabled) { s.enabled = true; s.time = 0; }
-			s.weight = 1;
 			return true;
 		}
 		public void CrossFade(string name) { Play(name); }
 		public void CrossFade(string name, float fadeLength) { Play(name); }
-		public void CrossFade(string name, float fadeLength, PlayMode mode) { Play(name, mode); }
 		public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0; } }
 		public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.enabled = false; s.time = 0; } }
-		public void Sample() { }
 
 		internal void Advance(float dt)
 		{

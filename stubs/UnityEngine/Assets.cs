@@ -16,9 +16,8 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Texture mainTexture;
-		public Color color = Color.white;
 		public Material() { }
-		public Material(Material source) { mainTexture = source.mainTexture; color = source.color; name = source.name; }
+		public Material(Material source) { mainTexture = source.mainTexture; name = source.name; }
 	}
 
 	public class Mesh : Object { }
@@ -26,7 +25,6 @@ namespace UnityEngine
 	public class MeshFilter : Component
 	{
 		public Mesh mesh;
-		public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
 	}
 
 	public class Renderer : Component
@@ -75,7 +73,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>A real HTTP GET, done in the background; the frame loop waits on isDone.</summary>
-	public class WWW : IDisposable
+	public class WWW
 	{
 		/// <summary>Host setting: host names mapped to an address on this machine ("name" -> "127.0.0.1:8000").</summary>
 		public static readonly System.Collections.Generic.Dictionary<string, string> HostMap = new System.Collections.Generic.Dictionary<string, string>();
@@ -111,6 +109,5 @@ namespace UnityEngine
 			catch (Exception e) { error = e.Message; }
 		}
 
-		public void Dispose() { }
 	}
 }

@@ -269,7 +269,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsNotSerialized || f.IsInitOnly) continue;
-					if (!engineType && !f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
+					if (!engineType && !f.IsPublic) continue;
 					f.SetValue(dst, Remap(f.GetValue(src), map));
 				}
 			}

@@ -40,18 +40,12 @@ namespace UnityEngine
 			Engine.destroyQueue.Add(obj);
 		}
 		public static void Destroy(Object obj, float t) { Destroy(obj); }
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object obj) { }
 
 		public static Object Instantiate(Object original) { return Engine.Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return Engine.Clone(original, position, rotation);
-		}
-
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			return Engine.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
 		}
 	}
 
@@ -131,13 +125,9 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null); }
 		public void SendMessage(string methodName, object value) { Engine.Send(this, methodName, value); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { Engine.Send(this, methodName, value); }
 
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
 		public static GameObject Find(string name)
 		{
@@ -155,7 +145,6 @@ namespace UnityEngine
 		{
 			return Engine.scene.Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 	}
 
 	public class Component : Object
@@ -179,9 +168,6 @@ namespace UnityEngine
 
 		public Animation animation { get { return gameObjectValue.animation; } }
 		public Renderer renderer { get { return gameObjectValue.renderer; } }
-		public Collider collider { get { return gameObjectValue.collider; } }
-		public Camera camera { get { return gameObjectValue.camera; } }
-		public ParticleSystem particleSystem { get { return gameObjectValue.particleSystem; } }
 
 		/// <summary>Called on a copy made by Instantiate, after its fields were copied from the original.</summary>
 		internal virtual void Copied(Component original) { }
@@ -196,11 +182,4 @@ namespace UnityEngine
 			set { enabledValue = value; }
 		}
 	}
-
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)]
-	public class HideInInspector : Attribute { }
 }

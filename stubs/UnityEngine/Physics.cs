@@ -43,8 +43,6 @@ namespace UnityEngine
 		}
 	}
 
-	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
-
 	public class CharacterController : Collider
 	{
 		public float radius = 0.3f;
@@ -61,7 +59,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Moves by delta; a downward move stops on the top of a solid collider under it.</summary>
-		public CollisionFlags Move(Vector3 delta)
+		public void Move(Vector3 delta)
 		{
 			grounded = false;
 			Vector3 min, max;
@@ -84,7 +82,6 @@ namespace UnityEngine
 				}
 			}
 			transform.position += delta;
-			return grounded ? CollisionFlags.Below : CollisionFlags.None;
 		}
 	}
 

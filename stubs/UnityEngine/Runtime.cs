@@ -17,7 +17,6 @@ namespace UnityEngine
 		public static float timeSinceLevelLoad { get { return time; } }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		public static int frameCount { get { return Engine.Frame; } }
 		internal static void Advance(float step)
 		{
 			unscaledDeltaTime = step;
@@ -32,7 +31,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public Vector2 deltaPosition;
 		public TouchPhase phase;
@@ -82,11 +80,10 @@ namespace UnityEngine
 		public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "game-data");
 		/// <summary>Set by Quit; the host ends after the frame.</summary>
 		public static bool quitting;
-		public static readonly List<string> openedUrls = new List<string>();
 
 		public static void Quit() { quitting = true; Debug.Log("[app] quit"); }
-		/// <summary>No browser here: the URL is recorded and printed.</summary>
-		public static void OpenURL(string url) { openedUrls.Add(url); Debug.Log("[url] " + url); }
+		/// <summary>No browser here: the URL is printed.</summary>
+		public static void OpenURL(string url) { Debug.Log("[url] " + url); }
 	}
 
 	/// <summary>Key-value store persisted to a file whose path the host sets.</summary>
@@ -116,7 +113,6 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteAll() { values.Clear(); }
-		public static void DeleteKey(string key) { values.Remove(key); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int d) { string v; int r; return values.TryGetValue(key, out v) && int.TryParse(v, out r) ? r : d; }
 		public static float GetFloat(string key) { return GetFloat(key, 0); }
@@ -149,7 +145,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Engine.Log(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Log(message); }
 		public static void LogError(object message) { Engine.Log("[error] " + message); }
 	}
 
