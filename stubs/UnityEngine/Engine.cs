@@ -155,20 +155,21 @@ namespace UnityEngine
 			return methods[key] = found;
 		}
 
-		/// <summary>Calls the named method as Unity does; returns false when the behaviour has none.</summary>
-		internal static bool Call(MonoBehaviour b, string name, object arg, bool hasArg, bool asCoroutine = true)
+		/// <summary>Calls the named method as Unity does; one returning IEnumerator runs as a coroutine.
+		/// Returns that coroutine (a finished one for any other method), or null when the behaviour has none.</summary>
+		internal static Coroutine Call(MonoBehaviour b, string name, object arg, bool hasArg)
 		{
 			MethodInfo[] ms = Methods(b.GetType(), name);
-			if (ms.Length == 0) return false;
+			if (ms.Length == 0) return null;
 			MethodInfo m = ms.FirstOrDefault(x => x.GetParameters().Length == 1 && (arg == null ? hasArg : x.GetParameters()[0].ParameterType.IsInstanceOfType(arg)))
 				?? ms.FirstOrDefault(x => x.GetParameters().Length == 0) ?? ms[0];
 			object[] args = m.GetParameters().Length == 0 ? new object[0] : new[] { arg };
+			Coroutine finished = new Coroutine { owner = b, done = true };
 			object result;
 			try { result = m.Invoke(b, args); }
-			catch (TargetInvocationException e) { Fail(e.InnerException); return true; }
+			catch (TargetInvocationException e) { Fail(e.InnerException); return finished; }
 			IEnumerator routine = result as IEnumerator;
-			if (routine != null && asCoroutine) b.StartCoroutine(routine);
-			return true;
+			return routine != null ? b.StartCoroutine(routine) : finished;
 		}
 
 		internal static void Send(GameObject g, string name, object arg)
@@ -317,15 +318,9 @@ namespace UnityEngine
 		/// <summary>Runs the named method; one returning IEnumerator runs as a coroutine.</summary>
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
-			Coroutine c = new Coroutine { owner = this, done = true };
-			MethodInfo m = GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-				.FirstOrDefault(x => x.Name == methodName && x.GetParameters().Length == (value == null ? 0 : 1))
-				?? GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault(x => x.Name == methodName);
-			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started"); return c; }
-			object result;
-			try { result = m.Invoke(this, m.GetParameters().Length == 0 ? new object[0] : new[] { value }); }
-			catch (TargetInvocationException e) { Engine.Fail(e.InnerException); return c; }
-			return result is IEnumerator ? StartCoroutine((IEnumerator)result) : c;
+			Coroutine c = Engine.Call(this, methodName, value, value != null);
+			if (c == null) Debug.LogError("Coroutine '" + methodName + "' couldn't be started");
+			return c ?? new Coroutine { owner = this, done = true };
 		}
 
 		public static void print(object message) { Debug.Log(message); }

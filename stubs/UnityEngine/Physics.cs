@@ -141,8 +141,8 @@ namespace UnityEngine
 			foreach (Collider t in all.Where(c => c.isTrigger))
 				foreach (Collider o in all)
 				{
-					if (o == t || o.gameObject == t.gameObject || (o.isTrigger && o.GetInstanceID() < t.GetInstanceID() && now.Contains((o, t)))) continue;
-					if (!(o is CharacterController) && !(t.gameObject.GetComponent<CharacterController>() != null)) continue;
+					if (o == t || o.gameObject == t.gameObject || now.Contains((o, t))) continue;
+					if (!(o is CharacterController) && t.gameObject.GetComponent<CharacterController>() == null) continue;
 					if (ignoredLayers[o.gameObject.layer, t.gameObject.layer]) continue;
 					if (!Overlap(t, o)) continue;
 					now.Add((t, o));
