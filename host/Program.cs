@@ -127,10 +127,13 @@ public static class GameHost
 					Engine.Step();
 					return null;
 				case "key":
-					Input.PressKey(w[1] == "home" ? KeyCode.Home : w[1] == "menu" ? KeyCode.Menu : w[1] == "escape" ? KeyCode.Escape : KeyCode.None);
-					if (w[1] != "home" && w[1] != "menu" && w[1] != "escape") return "unknown key: " + w[1];
+				{
+					KeyCode key = w[1] == "home" ? KeyCode.Home : w[1] == "menu" ? KeyCode.Menu : w[1] == "escape" ? KeyCode.Escape : KeyCode.None;
+					if (key == KeyCode.None) return "unknown key: " + w[1];
+					Input.PressKey(key);
 					Engine.Step();
 					return null;
+				}
 				case "pause": Broadcast("OnApplicationPause", true); Engine.Step(); return null;
 				case "resume": Broadcast("OnApplicationPause", false); Engine.Step(); return null;
 				case "quit": Quit(); return null;

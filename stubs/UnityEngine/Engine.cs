@@ -88,7 +88,7 @@ namespace UnityEngine
 		public static void Step()
 		{
 			Time.Advance(FrameStep);
-			List<MonoBehaviour> all = scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
+			List<MonoBehaviour> all = Objects.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
 			foreach (MonoBehaviour b in all)
 				if (!b.started && Live(b) && b.enabled && !b.destroyQueued)
 				{
@@ -104,7 +104,7 @@ namespace UnityEngine
 				}
 			foreach (Coroutine c in coroutines.ToList()) Resume(c);
 			coroutines.RemoveAll(c => c.done);
-			foreach (Animation a in scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Animation>().ToList())
+			foreach (Animation a in Objects.SelectMany(g => g.components).OfType<Animation>().ToList())
 				a.Advance(Time.deltaTime);
 			foreach (Object o in destroyQueue.ToList()) DestroyNow(o);
 			destroyQueue.Clear();

@@ -143,7 +143,7 @@ namespace UnityEngine
 		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
-			return Engine.scene.Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
+			return Engine.Objects.Where(g => g.tag == tag).ToArray();
 		}
 	}
 

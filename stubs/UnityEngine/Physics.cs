@@ -123,7 +123,7 @@ namespace UnityEngine
 
 		internal static IEnumerable<Collider> All()
 		{
-			return Engine.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Collider>().Where(c => c.Live);
+			return Engine.Objects.SelectMany(g => g.components).OfType<Collider>().Where(c => c.Live);
 		}
 
 		static bool Overlap(Collider a, Collider b)
