@@ -43,9 +43,6 @@ public class OptionController : MonoBehaviour {
 			UnidentifyOn();
 		}else{
 			UnidentifyOff();
-			// Unidentified marking is shown off but option_ubm is left at 1, so OK saves 1 unless
-			// another toggle call follows.
-			option_ubm = 1;
 		}
 	}
 	

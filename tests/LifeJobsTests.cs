@@ -36,6 +36,12 @@ public class LifeJobsTests
 		Assert.Equal(0, AudioListener.volume);
 		Assert.Equal(0f, PlayerPrefs.GetFloat("option_mute", -1));
 		Assert.Equal(1, PlayerPrefs.GetInt("option_ubm", -1));
+
+		// Marks saved off stay off through an OK that changes nothing.
+		Play.Run("click OptionButton", "wait 1", "click UnidentifiedOffButton", "click OptionOkButton", "wait 1");
+		Play.Run("click OptionButton", "wait 1", "click OptionOkButton", "wait 1");
+		Assert.Equal(0, PlayerPrefs.GetInt("option_ubm", -1));
+		Assert.Equal(0, Shown("IconUnknown(Clone)"));
 	}
 
 	static string Progress()
