@@ -306,6 +306,7 @@ public class TutorialController : MonoBehaviour {
 		foreach ( BoxCollider snsButton in snsButtons ){
 			snsButton.enabled = true;
 		}
+		( this.gc.GetComponent( typeof(OnShakeEvent) ) as OnShakeEvent ).enabled	= true;
 
 		// Each button's GameObject is switched off and on so the NGUI button refreshes its look
 		// after its collider is re-enabled.

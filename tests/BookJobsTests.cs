@@ -171,6 +171,8 @@ public class BookJobsTests
 		Assert.Equal(1, Play.Get<GameController>().getEnding());
 		Assert.Equal(1, PlayerPrefs.GetInt("ending"));
 		Assert.Equal("Game", Play.Get<ViewController>().getViewState());
+		Play.Run("shake"); // the speech is over: a shake scares the birds again
+		Assert.Contains(BirdJobsTests.Birds(), b => b.GetComponent<BirdStatus>().getShaked());
 
 		Play.Run("click BookButton", "wait 1", "click Indicate_8", "wait 0.5");
 		ViewController vc = Play.Get<ViewController>();
