@@ -375,7 +375,7 @@ public class Accipiter_gularis : BirdController {
         	actionStatus = "FlyAway";
 
 			// The hawk's spawn slot is released before leaving so another bird can use it.
-			if(standPos == "Ground")
+			if(!goBranch)
     			birdFactory.setGroundReservation(reserveNum, false);
     		else 
     			birdFactory.setBranchReservation(reserveNum, false);

@@ -96,6 +96,22 @@ public class BirdRulesTests
 		Assert.False(perches[perch]);
 	}
 
+	[Fact]
+	public void AHawkThatLeavesFreesTheGroundSpotItReserved()
+	{
+		Play.StartInGame("bird_Accipiter_gularis_M", "2"); // no feed out: the hawk comes alone, finds no prey and leaves
+		Play.Run("wait 2", "click StartButton", "wait 1");
+		GameObject hawk = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(Play.Get<ViewController>().getBirdResourcePath("Accipiter_gularis_M")));
+		hawk.GetComponent<BirdStatus>().groundRate = 1;
+		Play.Get<BirdFactory>().spawnBirds(hawk);
+		Play.Run("wait 1");
+		bool[] ground = (bool[])Field(Play.Get<BirdFactory>(), "groundReservation");
+		int spot = (int)Field(hawk.GetComponent<BirdController>(), "reserveNum");
+		Assert.True(ground[spot]);
+		Assert.True(BirdJobsTests.Until(() => !hawk, 60));
+		Assert.False(ground[spot]);
+	}
+
 	[Theory]
 	[InlineData(90f, 30f, 100f, 100.1f)]
 	[InlineData(10f, -30f, 0f, 0.1f)]
