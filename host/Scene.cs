@@ -11,10 +11,15 @@ public static class Scene
 	public static void Build()
 	{
 		// The project's layer collision matrix: birds in flight (10) or on a special flight such
-		// as a hunter's dive (15) pass through the trigger spheres of birds on the ground (9); a
-		// hunter touches its prey once it lands (Landing puts it on 9).
+		// as a hunter's dive (15) pass through the trigger spheres of birds on the ground (9), and
+		// those two and birds flying away (13) pass through one another; a hunter touches its prey
+		// once it lands (Landing puts it on 9).
 		Physics.IgnoreLayerCollision(9, 10);
 		Physics.IgnoreLayerCollision(9, 15);
+		Physics.IgnoreLayerCollision(10, 10);
+		Physics.IgnoreLayerCollision(10, 13);
+		Physics.IgnoreLayerCollision(10, 15);
+		Physics.IgnoreLayerCollision(13, 15);
 		// World camera first (Camera.main, allCameras[0]), looking along +z at the perches; then
 		// the UI camera (allCameras[1]), orthographic, in a UI root far off to the side whose
 		// scale (NGUI's 2/height) makes its children's units pixels. Panels are the root's children.

@@ -153,5 +153,8 @@ public class BirdJobsTests
 		InventoryTrophy earned = (InventoryTrophy)Enum.Parse(typeof(InventoryTrophy), trophy);
 		Assert.True(Until(() => trophies.getTrophyValue(earned) == 3, 600));
 		Assert.True(Play.Logged("[sound] TrophyAchieveSE"));
+		if (trophy != "Lanius_Hunting") return;
+		GameObject hunter = Birds().First(b => b.GetComponent<Lanius>() && (bool)BirdRulesTests.Field(b.GetComponent<Lanius>(), "meet"));
+		Assert.True(Until(() => !hunter, 60)); // it leaves after its hunt
 	}
 }

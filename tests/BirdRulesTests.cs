@@ -56,7 +56,7 @@ public class BirdRulesTests
 		Assert.Equal(0, tit.getSpawnRate(Play.Get<BirdFactory>().getBirdsList()));
 	}
 
-	static object Field(object o, string name)
+	internal static object Field(object o, string name)
 	{
 		for (Type t = o.GetType(); t != null; t = t.BaseType)
 		{
