@@ -215,7 +215,8 @@ public class BirdFactory : MonoBehaviour
         GameObject preBird = null;
         BirdStatus birdStatus = null;
         // Loops until a candidate passes; after lim failed tries it keeps retrying index 0 only,
-        // so it exits only if that species can pass.
+        // and gives up (no bird this time) once that species fails on its feeds or its same-bird
+        // limit.
         while (this)
         {
             int num;
@@ -282,6 +283,7 @@ public class BirdFactory : MonoBehaviour
 
             if(matchingNum < feeds.Length){
             overFlow++;
+            if(overFlow > lim) return;
 			}else{
 			
 				float rate = Random.Range(0,1f);
@@ -291,6 +293,7 @@ public class BirdFactory : MonoBehaviour
 				float spawnRate = birdStatus.getSpawnRate(birds);
 				if(spawnRate == 0){
 				overFlow++;
+				if(overFlow > lim) return;
 				}else if(spawnRate > rate){
 					break;
 				}else{
