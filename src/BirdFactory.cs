@@ -18,8 +18,8 @@ public class BirdFactory : MonoBehaviour
     /// </summary>
     int maxBirdCount = 4;
     /// <summary>
-    /// Fixed at six slots; birds[birdCount] in spawnBird overflows if birdCount ever reaches six,
-    /// so maxBirdCount must stay below seven.
+    /// Fixed at six slots; spawnBird finds no free slot for a seventh bird, so maxBirdCount must
+    /// stay below seven.
     /// </summary>
     GameObject[] birds = new GameObject[6];
     BirdInventory bi;
@@ -309,7 +309,8 @@ public class BirdFactory : MonoBehaviour
         _bird.layer = 10;
         _bird.tag = "Bird";
         _bird.transform.parent = birdsFolder.transform;
-        birds[birdCount] = _bird;
+        // The first empty slot: a bird taken off the list may have left a gap below birdCount.
+        for (int i = 0; i < birds.Length; i++) if (birds[i] == null) { birds[i] = _bird; break; }
         birdCount++;
 		
         BirdStatus birdStates = (BirdStatus)_bird.GetComponent(typeof(BirdStatus));
@@ -339,8 +340,7 @@ public class BirdFactory : MonoBehaviour
         // Compaction pass over the six slots into a fresh array.
         for (int i = 0; i < list.Length; i++)
         {
-			if (birds[i] != null) list[birListC] = birds[i];
-            birListC++;
+			if (birds[i] != null) list[birListC++] = birds[i];
         }
         birds = list;
 

@@ -67,6 +67,22 @@ public class BirdRulesTests
 		Assert.Empty(BirdJobsTests.Birds());
 	}
 
+	[Fact]
+	public void ABirdTakenOffTheListLeavesTheOthersOnItWhenTheNextComes()
+	{
+		EnterWithTit("NUTS", 6);
+		BirdFactory factory = Play.Get<BirdFactory>();
+		Play.Get<GameController>().setCurrentFeed(0, "NUTS");
+		for (int i = 0; i < 3; i++) factory.spawnBird();
+		GameObject first = factory.getBirdsList()[0];
+		factory.setBirdsList(first); // as the tutorial's sparrow leaves: off the list, no name label moved
+		UnityEngine.Object.Destroy(first);
+		Play.Run("wait 0.1");
+		factory.spawnBird();
+		Assert.Equal(3, factory.getBirdCount());
+		Assert.Equal(BirdJobsTests.Birds().OrderBy(b => b.name), factory.getBirdsList().Where(b => b != null).OrderBy(b => b.name));
+	}
+
 	internal static object Field(object o, string name)
 	{
 		for (Type t = o.GetType(); t != null; t = t.BaseType)
