@@ -235,7 +235,7 @@ public class BirdStatus : MonoBehaviour
                 for (int j = 0; j < bonusBirds.Length; j++)
                 {
                     string temp1 = bonusBirds.GetValue(j).ToString();
-                    if (thatBirdName == temp1) rate *= 1.20f;
+                    if (((BirdStatus)birds[i].GetComponent(typeof(BirdStatus))).birdType.ToString() == temp1) rate *= 1.20f;
                 }
             }
         }

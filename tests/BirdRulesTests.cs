@@ -83,6 +83,17 @@ public class BirdRulesTests
 		Assert.Equal(BirdJobsTests.Birds().OrderBy(b => b.name), factory.getBirdsList().Where(b => b != null).OrderBy(b => b.name));
 	}
 
+	[Fact]
+	public void EachBonusBirdPresentRaisesTheSpawnRateByAFifth()
+	{
+		Play.StartInGame();
+		Play.Run("wait 1", "click StartButton", "wait 1");
+		ViewController vc = Play.Get<ViewController>();
+		Play.Get<BirdFactory>().spawnBirds((GameObject)UnityEngine.Object.Instantiate(Resources.Load(vc.getBirdResourcePath("Sturnus_cineraceus_F"))));
+		BirdStatus sparrow = Play.Get<GameController>().getPreloadBirds()[(int)InventoryBird.Passer_montanus_C - 1].GetComponent<BirdStatus>();
+		Assert.Equal(sparrow.spawnRate * 1.2f, sparrow.getSpawnRate(Play.Get<BirdFactory>().getBirdsList()), 4);
+	}
+
 	internal static object Field(object o, string name)
 	{
 		for (Type t = o.GetType(); t != null; t = t.BaseType)
