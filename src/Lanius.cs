@@ -42,7 +42,7 @@ public class Lanius : BirdController
 		if(go.tag == "Bird" && other.name != this.name){
 			if (isHunting) {
 				meet = true;
-				// Stopping here ends the dive on contact, before the distance loop lands the bird.
+				// Stopping here ends the dive on contact: Dive then lands the bird where it is.
 				moveDir = Vector3.zero;
 
 				BirdController control = go.GetComponent(typeof(BirdController)) as BirdController;
@@ -197,8 +197,8 @@ public class Lanius : BirdController
 			}
 
 			// When returning, the bird turns back once it comes within 1.6 units instead of
-			// landing.
-			if (dist <= 1.6f) {
+			// landing. A bird that met its prey lands where it stopped.
+			if (dist <= 1.6f || meet) {
 				if (returning) {
 					break;
 				}
@@ -218,8 +218,9 @@ public class Lanius : BirdController
 				transform.animation.wrapMode = WrapMode.Once;
 				transform.animation.CrossFade("Glide", 0.1f);
 				
-				// Landing is retried every frame until the controller is grounded.
-				if (dist <= 0.3f) {
+				// Landing is retried every frame until the controller is grounded: near the aim
+				// point, after meeting the prey, or once the dive is down at the aim's height.
+				if (dist <= 0.3f || meet || transform.position.y <= preyPos.y) {
 					yield return StartCoroutine(Landing());
 					if (controller.isGrounded) {
 						isFlying = false;

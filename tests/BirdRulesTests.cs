@@ -94,6 +94,19 @@ public class BirdRulesTests
 		Assert.Equal(sparrow.spawnRate * 1.2f, sparrow.getSpawnRate(Play.Get<BirdFactory>().getBirdsList()), 4);
 	}
 
+	// At this seed a dive's line misses the aim point (the shrike slid on its perch first) and reaches
+	// ground level short of the landing band; the shrike lands there instead of hanging once braked.
+	[Fact]
+	public void AShrikeWhoseDiveEndsShortOfItsAimLandsAndHuntsOn()
+	{
+		Play.StartInGame("watchPoint", "100000", "feedGage", "100", "bird_Passer_montanus_C", "2", "bird_Lanius_bucephalus_F", "2",
+			"bird_Lanius_bucephalus_M", "2", "trophy_Lanius_Hunting", "2", "currentFeed_0", "WORM", "item_ROCK", "2");
+		Play.Restart(seed: 19);
+		Play.Run("wait 2", "click StartButton", "wait 3");
+		TrophyInventory trophies = Play.Get<TrophyInventory>();
+		Assert.True(BirdJobsTests.Until(() => trophies.getTrophyValue(InventoryTrophy.Lanius_Hunting) == 3, 300));
+	}
+
 	internal static object Field(object o, string name)
 	{
 		for (Type t = o.GetType(); t != null; t = t.BaseType)

@@ -26,10 +26,11 @@ public static class Play
 		GameHost.Start(options = new HostOptions { Prefs = PrefsFile, Android = android, Downloads = downloads, Seed = 7, DataFolder = Path.Combine(Path.GetTempPath(), "game-data-tests") });
 	}
 
-	/// <summary>Starts again on the same save file, as a relaunch does (on a phone of that screen height).</summary>
-	public static void Restart(int height = 800)
+	/// <summary>Starts again on the same save file, as a relaunch does (on a phone of that screen height, at that seed).</summary>
+	public static void Restart(int height = 800, int seed = 7)
 	{
 		options.Height = height;
+		options.Seed = seed;
 		GameHost.Start(options);
 	}
 
