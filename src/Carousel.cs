@@ -26,7 +26,7 @@ public class Carousel : MonoBehaviour {
 	/// and -200; a release at -700 moves to page 3 at -800.
 	/// </summary>
 	public virtual void OnRelease () {
-		// A new tween is added on each release; removeTween destroys it when it finishes.
+		// A new tween is added on each release; removeTween destroys that tween when it finishes.
 		tween = gameObject.AddComponent(typeof(TweenPosition)) as TweenPosition;
 		tween.method = UITweener.Method.EaseOut;
 		tween.duration = 0.3f;
@@ -73,8 +73,8 @@ public class Carousel : MonoBehaviour {
 		}
 	}
 	
-	public virtual void removeTween (){
-		Destroy(tween);
+	public virtual void removeTween (TweenPosition finished){
+		Destroy(finished);
 	}
 
 	public virtual void Main (){}
