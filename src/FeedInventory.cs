@@ -44,7 +44,7 @@ public class FeedInventory : MonoBehaviour {
 	
 	public virtual void feedInventorySave (InventoryFeed feed){
 		//	獲得状態を保存する
-		PlayerPrefs.SetInt("feedUnlock_" + feed.ToString(), feedInventory[(int)feed]);
+		PlayerPrefs.SetInt("feed_" + feed.ToString(), feedInventory[(int)feed]);
 	}
 	
 	public virtual void Main (){}
