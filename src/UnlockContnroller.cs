@@ -77,8 +77,9 @@ public class UnlockContnroller : MonoBehaviour
 		{
 			ti.trophyAwake(InventoryTrophy.BlueBirds);
 		}
-		// Awake and unlock run together because nothing else in this method unlocks this trophy.
-		if (1 < bi.getBirdValue(InventoryBird.Cettia_diphone_C) || 1 < bi.getBirdValue(InventoryBird.Cyanoptila_cyanomelana_M) || 1 < bi.getBirdValue(InventoryBird.Luscinia_akahige_M))
+		// Awake and unlock run together, once all three singers have been seen, because nothing
+		// else in this method unlocks this trophy.
+		if (1 < bi.getBirdValue(InventoryBird.Cettia_diphone_C) && 1 < bi.getBirdValue(InventoryBird.Cyanoptila_cyanomelana_M) && 1 < bi.getBirdValue(InventoryBird.Luscinia_akahige_M))
 		{
 			ti.trophyAwake(InventoryTrophy.ThreeSingers);
 			ti.trophyUnlock(InventoryTrophy.ThreeSingers);

@@ -83,6 +83,8 @@ public class BookRulesTests
 	[InlineData("item_POND_WATER=2,bird_Alcedo_atthis_M=2,bird_Alcedo_atthis_F=2", "bird_Halcyon_coromando_C", 1)]
 	[InlineData("bird_Alcedo_atthis_M=2,bird_Alcedo_atthis_F=2", "bird_Halcyon_coromando_C", 0)]
 	[InlineData("trophy_Passer_montanus=3,trophy_Sturnus_cineraceus=3", "trophy_Passer_and_Sturnus", 2)]
+	[InlineData("item_TROWEL=2,bird_Cettia_diphone_C=2", "trophy_ThreeSingers", 0)]
+	[InlineData("bird_Cettia_diphone_C=2,bird_Cyanoptila_cyanomelana_M=2,bird_Luscinia_akahige_M=2", "trophy_ThreeSingers", 2)]
 	public void UnlockChainsFollowItemsBirdsAndTrophies(string saved, string target, int expected)
 	{
 		Play.StartInGame(saved.Split(',').SelectMany(p => p.Split('=')).ToArray());
