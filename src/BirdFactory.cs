@@ -125,7 +125,7 @@ public class BirdFactory : MonoBehaviour
     {
         int num = Random.Range(0, branchTarget.Length);
         int overFlow = 0;
-        while (branchReservation[num])
+        while (branchReservation[num] || !branchTarget[num].active)
         {
             num = Random.Range(0, branchTarget.Length);
             // Re-rolls of currentNum and inactive spots are not counted, so they do not bring the
