@@ -74,7 +74,7 @@ public class Aegithalos_caudatus : BirdController {
 		}
 		yield return new WaitForSeconds (0.3f);
 		yield return StartCoroutine (Turn ());
-		new WaitForSeconds (1);
+		yield return new WaitForSeconds (1);
 	}
 	public override IEnumerator Hovering(){
 		int cnt = 0;

@@ -93,7 +93,7 @@ public class Alcedo_atthis : BirdController{
 			yield return new WaitForSeconds(.3f);
 			yield return StartCoroutine(Turn ());
 			animation.Play("Eat");
-			new WaitForSeconds (1);
+			yield return new WaitForSeconds (1);
 		}
 	}
 

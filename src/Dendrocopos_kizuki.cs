@@ -114,7 +114,7 @@ public class Dendrocopos_kizuki : BirdController{
 		yield return new WaitForSeconds (0.3f);
 		yield return StartCoroutine (Turn ());
 
-		new WaitForSeconds (1f);
+		yield return new WaitForSeconds (1f);
 	}
 
 	public override IEnumerator Back () {

@@ -162,7 +162,7 @@ public class Dendrocopos_major : BirdController {
 
 		yield return StartCoroutine(Turn());
 
-		new WaitForSeconds(1);
+		yield return new WaitForSeconds(1);
 	}
 	
 	public override IEnumerator Back(){

@@ -147,7 +147,7 @@ public class Ficedula_narcissina : BirdController
         yield return new WaitForSeconds(0.3f);
         yield return StartCoroutine(Turn());
 
-        new WaitForSeconds(1);
+        yield return new WaitForSeconds(1);
 
     }
 	

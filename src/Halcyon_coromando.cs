@@ -53,7 +53,7 @@ public class Halcyon_coromando : BirdController {
 		//Eat
 		animation.Play("Eat");
 
-		new WaitForSeconds(1);
+		yield return new WaitForSeconds(1);
 	}
 	
 	public override IEnumerator Dive(){

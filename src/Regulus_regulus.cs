@@ -83,7 +83,7 @@ public class Regulus_regulus : BirdController
 		}
 		yield return new WaitForSeconds(0.3f);
 		yield return StartCoroutine(Turn());
-		new WaitForSeconds(1);
+		yield return new WaitForSeconds(1);
 	}
 	
 	public override IEnumerator Hovering ()

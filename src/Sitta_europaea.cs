@@ -144,8 +144,7 @@ public class Sitta_europaea : BirdController
 		yield return StartCoroutine( Back() );
 		yield return new WaitForSeconds(0.3f);
 		yield return StartCoroutine( Turn() );
-		 // This WaitForSeconds is never yielded, so it adds no delay.
-		 new WaitForSeconds(1);
+		 yield return new WaitForSeconds(1);
 	}
 	
 	public override IEnumerator Back(){

@@ -245,7 +245,7 @@ public class Terpsiphone_atrocaudata : BirdController {
         yield return StartCoroutine(Back());
         yield return new WaitForSeconds(0.3f);
         yield return StartCoroutine(Turn());
-        new WaitForSeconds(1);
+        yield return new WaitForSeconds(1);
 	}
 
 	/// <summary>
