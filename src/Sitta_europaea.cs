@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Linq;
 
 /// <summary>
 /// Nuthatch that can fly to a free tree trunk, climb it, unlock its trophy and fly back to its
@@ -15,7 +16,7 @@ public class Sitta_europaea : BirdController
 	
 	public override void Start ()
 	{
-		target = GameObject.FindGameObjectsWithTag("TrunkTarget");
+		target = GameObject.FindGameObjectsWithTag("TrunkTarget").OrderByDescending(t => t.transform.position.y).ToArray();
 		StartCoroutine( init() );
 	}
 	
