@@ -242,7 +242,7 @@ public class BirdController : MonoBehaviour
 			}else{
 				outOfView = false;
 			}
-		}     	   
+		}else outOfView = false;
 
         yield return StartCoroutine(Behave());
 		if(status.getShaked()){
