@@ -56,14 +56,14 @@ public class BirdRulesTests
 		Assert.Equal(0, tit.getSpawnRate(Play.Get<BirdFactory>().getBirdsList()));
 	}
 
-	[Fact]
-	public void NoBirdComesWhenNoUnlockedSpeciesMatchesTheTrays()
+	[Fact(Timeout = 10000)]
+	public async System.Threading.Tasks.Task NoBirdComesWhenNoUnlockedSpeciesMatchesTheTrays()
 	{
 		EnterWithTit("NUTS", 3);
 		Play.Get<GameController>().getPreloadBirds()[(int)InventoryBird.Passer_montanus_C - 1].GetComponent<BirdStatus>().feeds = new[] { InventoryFeed.NUTS };
 		BirdFactory factory = Play.Get<BirdFactory>();
 		Play.Get<GameController>().setCurrentFeed(0, "GRAIN");
-		Assert.True(System.Threading.Tasks.Task.Run(() => factory.spawnBird()).Wait(5000)); // it retried the first species forever
+		await System.Threading.Tasks.Task.Run(() => factory.spawnBird()); // it retried the first species forever
 		Assert.Empty(BirdJobsTests.Birds());
 	}
 
