@@ -232,10 +232,11 @@ public class BirdStatus : MonoBehaviour
             }
             if (bonusBirds.Length > 0)
             {
+                string thatBirdType = ((BirdStatus)birds[i].GetComponent(typeof(BirdStatus))).birdType.ToString();
                 for (int j = 0; j < bonusBirds.Length; j++)
                 {
                     string temp1 = bonusBirds.GetValue(j).ToString();
-                    if (((BirdStatus)birds[i].GetComponent(typeof(BirdStatus))).birdType.ToString() == temp1) rate *= 1.20f;
+                    if (thatBirdType == temp1) rate *= 1.20f;
                 }
             }
         }
