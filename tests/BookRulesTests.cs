@@ -5,7 +5,7 @@ using Xunit;
 /// <summary>Rules the shop, trophy and ending jobs rest on: trophy counts, WP caps, stage steps, unlock chains.</summary>
 public class BookRulesTests
 {
-	// Issue 8 slip: the nuthatch is matched by its scientific name, so it makes the third group here.
+	// The nuthatch is matched by its scientific name, so it makes the third group here.
 	[Theory]
 	[InlineData("Sitta_europaea_C", 3)]
 	[InlineData("Parus_minor_M", 2)]
@@ -21,7 +21,7 @@ public class BookRulesTests
 		Assert.Equal(stage, Play.Get<TrophyInventory>().getTrophyValue(InventoryTrophy.Feeding_Party));
 	}
 
-	// Issue 8 slip: twenty achieved records award Trophy20; all 44 counted ones award AllTrophyAchieve.
+	// Twenty achieved records award Trophy20; all 44 counted ones award AllTrophyAchieve.
 	[Theory]
 	[InlineData(19, 2, 0)]
 	[InlineData(20, 3, 2)]
