@@ -110,7 +110,7 @@ public class ViewController : MonoBehaviour {
 			long newTicks = DateTime.Now.Ticks;
 			// Seconds spent away since the saved tick count. A tick is 100 ns, so dividing by
 			// TicksPerSecond (10,000,000) turns 36,000,000,000 ticks into 3600 seconds.
-			diff = (newTicks - oldTicks)/(long)TimeSpan.TicksPerSecond;
+			diff = (newTicks - oldTicks)/TimeSpan.TicksPerSecond;
 		}
 
 		wallpaperShowed = PlayerPrefs.GetInt("wallpaperShowed");
@@ -169,9 +169,9 @@ public class ViewController : MonoBehaviour {
 		fi = (FeedInventory)this.transform.GetComponent("FeedInventory");
 		feeds = fi.feedInventory;
 
-		// The third tray is usable only when item 6 has state 2, which is the value setItemTable
+		// The third tray is usable only when the VAT item has state 2, which is the value setItemTable
 		// treats as bought.
-		if(items[6] == 2){
+		if(items[(int)InventoryItem.VAT] == 2){
 			feedButton[2].GetComponent<BoxCollider>().enabled = true;
 			feedDialogButtons[2].GetComponent<BoxCollider>().enabled = true;
 		}else{
@@ -235,7 +235,7 @@ public class ViewController : MonoBehaviour {
 		}
 		//Scenery
 
-		if(ii.itemInventory[5] == 2)ShowSceneryObject(0);
+		if(ii.itemInventory[(int)InventoryItem.POND_WATER] == 2)ShowSceneryObject(0);
 
 		yield return null;
 	}
@@ -247,12 +247,12 @@ public class ViewController : MonoBehaviour {
 	public void enabledButtons(bool b){
 		// While the tutorial value is 0, buttons are left as the tutorial set them.
 		if(gameController.getTutorial() == 0)return;
-		for(int b2 = 0;b2 < guiButtons.Length; b2++){
-			guiButtons[b2].enabled = b;
+		for(int i = 0;i < guiButtons.Length; i++){
+			guiButtons[i].enabled = b;
 			// Turning the object off and on again makes NGUI redraw the button for its new
 			// collider state.
-			guiButtons[b2].gameObject.SetActive(false);
-			guiButtons[b2].gameObject.SetActive(true);
+			guiButtons[i].gameObject.SetActive(false);
+			guiButtons[i].gameObject.SetActive(true);
 		}
 	}
 
@@ -320,11 +320,11 @@ public class ViewController : MonoBehaviour {
 			break;
 		}
 
-		UISprite color = curtain.transform.GetComponentInChildren(typeof(UISprite)) as UISprite;
+		UISprite curtainSprite = curtain.transform.GetComponentInChildren(typeof(UISprite)) as UISprite;
 		// Alpha goes back to 0 and the tween is removed, so the next OnSetCurtain starts again
 		// from transparent.
-		color.alpha = 0;
-		UnityEngine.Object.Destroy(color.transform.parent.gameObject.GetComponent("TweenAlpha") as TweenAlpha);
+		curtainSprite.alpha = 0;
+		UnityEngine.Object.Destroy(curtainSprite.transform.parent.gameObject.GetComponent("TweenAlpha") as TweenAlpha);
 	}
 
 	public IEnumerator OnViewChange(GameObject e){
@@ -559,17 +559,14 @@ public class ViewController : MonoBehaviour {
 		// Any count above maxBird + 9 is capped at maxBird + 10.
 		if(watchCount > maxBird + 9) watchCount = maxBird + 10;
 
-		ArrayList arrUnlock = new ArrayList();
 		ArrayList arrPre = new ArrayList();
 		// Only birds with a nonzero inventory state can be drawn. preloadBirds is offset by one
 		// from the inventory index.
 		for(int unlock = 1; unlock < 69; unlock ++){
 			if(birds[unlock]>0){
-				arrUnlock.Add((InventoryBird)unlock);
 				arrPre.Add(preloadBirds[unlock-1]);
 			}
 		}
-		InventoryBird[] unlockedBirds = arrUnlock.ToArray(typeof(InventoryBird)) as InventoryBird[];
 		GameObject[] preloads = arrPre.ToArray(typeof(GameObject)) as GameObject[];
 		string[] currentFeed = gameController.getCurrentFeed();
 		int p = 0;
@@ -755,7 +752,7 @@ public class ViewController : MonoBehaviour {
 			}
 		}
 		
-		ItemCat currentCat = new ItemCat();
+		ItemCat currentCat = ItemCat.DEBUG_ITEMCAT;
 		print (currentCat);
 		for (int r = 0; r < itemRows.Length; r++) {
 			Hashtable itemData = itemController.getItem ((InventoryItem)(r+1));
@@ -870,8 +867,8 @@ public class ViewController : MonoBehaviour {
 	
 	public IEnumerator setTrophyTable () {
 
-		float allTrophies = new float ();
-		float achieved = new float ();
+		float allTrophies = 0;
+		float achieved = 0;
 		for (int t = 0; t < trophyRows.Length; t++) {
 			var row = trophyRows [t];
 			Hashtable trophyData = trophyController.getTrophy ((InventoryTrophy)(t+1));
@@ -919,7 +916,7 @@ public class ViewController : MonoBehaviour {
 		gameObject.SendMessage("PlayTrophyAchieveSE");
 		Hashtable trophy = trophyController.getTrophy (trop);
 		trophyAchievePanel.SetActive (true);
-		trophyAchievePanelLabel.text = "観察記録：" + trophy ["Title"] as string;
+		trophyAchievePanelLabel.text = "観察記録：" + trophy ["Title"];
 		// The banner is shown for 5 seconds. WaitForSeconds uses scaled time, so the wait only
 		// runs down while the game is unpaused.
 		yield return new WaitForSeconds (5f);
@@ -951,8 +948,8 @@ public class ViewController : MonoBehaviour {
 	}
 
 	public IEnumerator activeBirdBook(){
-		float allBirds = new float();
-		float findBirds = new float();
+		float allBirds = 0;
+		float findBirds = 0;
 
 		foreach(Transform page in birdBookGrid.transform){
 			page.gameObject.SetActive(true);
@@ -1121,7 +1118,6 @@ public class ViewController : MonoBehaviour {
 				if(birds[i] == 2)newIcon.SetActive(true);
 			}else{
 				collider.enabled = false;
-				Transform birdMesh = birdThumb.transform.FindChild("Body");
 				// The real texture is cached before blackout so activeBirdBook can restore it.
 				birdTexture[i] = (Texture2D)(birdBody[i-1].renderer.material.mainTexture);
 				if(blackTexture == null)blackTexture = (Texture2D)Instantiate(Resources.Load("Birds/blackout"));
@@ -1140,9 +1136,9 @@ public class ViewController : MonoBehaviour {
 		// getCurrentPage is 1-based.
 		bookPages[--showPage].SetActive(true);
 
-		for (int swipe = 0; swipe < bookPageCount; swipe++) {
+		for (int page = 0; page < bookPageCount; page++) {
 			// Pages are placed one screen width apart for swiping.
-			bookPages[swipe].transform.localPosition=new Vector3(Screen.width * swipe,0,0);
+			bookPages[page].transform.localPosition=new Vector3(Screen.width * page,0,0);
 			yield return null;
 		}
 
@@ -1173,9 +1169,9 @@ public class ViewController : MonoBehaviour {
 		if (((OnSwipe)birdBookGrid.GetComponent("OnSwipe")).isSwipe || ViewState == "Detail")return;
 		ViewState = "Detail";
 		gameObject.SendMessage("PlayOkeySE");
-		int c = onSwipe.getCurrentPage();
+		int currentPage = onSwipe.getCurrentPage();
 
-		foreach (UILabel label in bookPages[c-1].transform.GetComponentsInChildren<UILabel> ()){
+		foreach (UILabel label in bookPages[currentPage-1].transform.GetComponentsInChildren<UILabel> ()){
 			label.enabled = false;
 		}
 
@@ -1244,9 +1240,9 @@ public class ViewController : MonoBehaviour {
 	
 
 	public void OnCloseDetail () {
-		int c = onSwipe.getCurrentPage();
+		int currentPage = onSwipe.getCurrentPage();
 
-		foreach (UILabel label in bookPages[c-1].transform.GetComponentsInChildren<UILabel> ()){
+		foreach (UILabel label in bookPages[currentPage-1].transform.GetComponentsInChildren<UILabel> ()){
 			label.enabled = true;
 		}
 		
@@ -1300,16 +1296,16 @@ public class ViewController : MonoBehaviour {
 		enabledButtons(false);
 		addPanelPositionTween(feedPanel, new Vector3 (-Screen.width / 2, 0, -1.5f), new Vector3 (0, 0, -1.5f));
 
-		InventoryFeed[] feedList = ((InventoryFeed[])System.Enum.GetValues (typeof(InventoryFeed)));
+		InventoryFeed[] feedList = (InventoryFeed[])System.Enum.GetValues (typeof(InventoryFeed));
 		int currentWP = ((GameController)(this.gameObject.GetComponent("GameController"))).getWatchPoint ();
 		for (int f = 1; f < feeds.Length; f++) {
 			if(feeds[f] > 0){
-				Transform feedIcon = feedPanel.transform.FindChild(((InventoryFeed)feedList.GetValue(f)).ToString());
+				Transform feedIcon = feedPanel.transform.FindChild(feedList[f].ToString());
 				UIButton button = (UIButton)feedIcon.GetComponent ("UIButton");
 				BoxCollider collider = (BoxCollider)feedIcon.GetComponent ("BoxCollider");
 				UISprite background = (UISprite)feedIcon.FindChild ("Background").GetComponent ("UISprite");
-				UISprite featherIcon = (UISprite)feedIcon.FindChild ("FeedLock").GetComponent("UISprite");
-				featherIcon.enabled = false;
+				UISprite lockIcon = (UISprite)feedIcon.FindChild ("FeedLock").GetComponent("UISprite");
+				lockIcon.enabled = false;
 				collider.enabled = true;
 				
 				// Toggling makes the button redraw its enabled colour.
@@ -1438,11 +1434,11 @@ public class ViewController : MonoBehaviour {
 				string[] feed = birdFeed[s-1];
 				int f = 0;
 				bool[] slot={false,false,false};
-				for(int fi=0;fi<feed.Length;fi++){
+				for(int i=0;i<feed.Length;i++){
 					for(int slotNum = 0; slotNum < feedOnTray.Length; slotNum++){
 						if(feedOnTray[slotNum]==null) continue;
 						else
-							if(feed[fi] == feedOnTray[slotNum].name && !slot[slotNum]){
+							if(feed[i] == feedOnTray[slotNum].name && !slot[slotNum]){
 								slot[slotNum]=true;
 								f++;	
 								break;
@@ -1515,7 +1511,7 @@ public class ViewController : MonoBehaviour {
 			UISprite sprite = feedButton [t].transform.GetComponentInChildren (typeof(UISprite)) as UISprite;
 			if (feedOnTray [t] != null) {
 				gameController.setCurrentFeed (t, feedOnTray [t].name);
-				FeedStatus fs = feedOnTray [t].gameObject.GetComponent ("FeedStatus") as FeedStatus;
+				FeedStatus fs = feedOnTray [t].GetComponent ("FeedStatus") as FeedStatus;
 				// resetFeed is called once for each filled tray, using that tray's cost.
 				gameController.resetFeed (fs.cost);
 				sprite.spriteName = "feed_s_" + feedOnTray [t].name;
@@ -1610,9 +1606,9 @@ public class ViewController : MonoBehaviour {
 		(e.transform.parent.FindChild("OkButton").GetComponent("BoxCollider") as BoxCollider).enabled = false;
 		capturePanel.SetActive (false);
 
-		// Trophy 43 at state 3 starts the ending the first time only. The code waits until the
+		// The AllBirds trophy at state 3 starts the ending the first time only. The code waits until the
 		// tutorial sets the ending value.
-		if(trophies[43] == 3 && gameController.getEnding() == 0){
+		if(trophies[(int)InventoryTrophy.AllBirds] == 3 && gameController.getEnding() == 0){
 			StartCoroutine(((TutorialController)this.transform.GetComponent("TutorialController")).StartTutorial("Ending"));
 			while(gameController.getEnding() == 0)yield return null;
 
@@ -1713,25 +1709,25 @@ public class ViewController : MonoBehaviour {
 
 	public void addPanelPositionTween(GameObject panel, Vector3 fromPos, Vector3 toPos){
 		UnityEngine.Object.Destroy(panel.GetComponent("TweenPosition") as TweenPosition);	
-		TweenPosition feedPanelTween = panel.AddComponent("TweenPosition") as TweenPosition;
-		feedPanelTween.duration = 0.2f;
-		feedPanelTween.eventReceiver = gameObject;
+		TweenPosition tween = panel.AddComponent("TweenPosition") as TweenPosition;
+		tween.duration = 0.2f;
+		tween.eventReceiver = gameObject;
 		// The callback is named after the panel, for example "FeedPanelShowed". Renaming a panel
 		// silently stops its callback.
-		feedPanelTween.callWhenFinished = panel.name + "Showed";
-		feedPanelTween.from = fromPos;
-		feedPanelTween.to = toPos;
+		tween.callWhenFinished = panel.name + "Showed";
+		tween.from = fromPos;
+		tween.to = toPos;
 	}
 
 	public void addPanelScaleTween(GameObject panel){
 		// An older tween is removed first so they do not stack.
 		UnityEngine.Object.Destroy(panel.GetComponent("TweenScale") as TweenScale);
-		TweenScale feedDialogTween = panel.AddComponent("TweenScale") as TweenScale;
-		feedDialogTween.duration = 0.1f;
-		feedDialogTween.eventReceiver = gameObject;
-		feedDialogTween.callWhenFinished = panel.name+"Showed";
-		feedDialogTween.from = new Vector3(0.1f,1,1);
-		feedDialogTween.to = new Vector3(1,1,1);
+		TweenScale tween = panel.AddComponent("TweenScale") as TweenScale;
+		tween.duration = 0.1f;
+		tween.eventReceiver = gameObject;
+		tween.callWhenFinished = panel.name+"Showed";
+		tween.from = new Vector3(0.1f,1,1);
+		tween.to = new Vector3(1,1,1);
 	}
 
 	public IEnumerator EnterHelp (){
@@ -1753,32 +1749,32 @@ public class ViewController : MonoBehaviour {
 	}
 
 	public void OnSNS (GameObject e) {
-		string es = null;
+		string message = null;
 		UILabel label = null;
 		string parentName =  e.transform.parent.name;
 		// A trophy row is a prefab instance, so its name carries the "(Clone)" suffix.
 		if(parentName == "TrophyRow(Clone)"){
 			label = e.transform.parent.FindChild("Title").GetComponent("UILabel") as UILabel;
-			es = "Androidゲーム【とりおっち】で『" + label.text + "』を達成しました。";
+			message = "Androidゲーム【とりおっち】で『" + label.text + "』を達成しました。";
 		}else if(parentName == "CapturePanel"){
 			label = capturePanel.GetComponentInChildren (typeof(UILabel))as UILabel;
-			es = "Androidゲーム【とりおっち】で " + label.text + " を観察しました。";
+			message = "Androidゲーム【とりおっち】で " + label.text + " を観察しました。";
 		}else if(parentName == "DetailPanel"){
 			label = e.transform.parent.FindChild("BirdName").GetComponent("UILabel") as UILabel;
 			UILabel watchCount = e.transform.parent.FindChild("Watch").GetComponent("UILabel") as UILabel;
-			es = "Androidゲーム【とりおっち】で " + label.text + " を" + watchCount.text + "羽観察しました。";
+			message = "Androidゲーム【とりおっち】で " + label.text + " を" + watchCount.text + "羽観察しました。";
 		}else if(parentName == "FeedUnlockPanel"){
 			GameObject feedIcon = feedUnlockPanel.transform.FindChild("FeedIcon").gameObject;
 			UISprite sprite = (UISprite)feedIcon.GetComponent("UISprite");
-			es = "Androidゲーム【とりおっち】で " + getFeedItemName(sprite.spriteName) +" を手に入れました。";
+			message = "Androidゲーム【とりおっち】で " + getFeedItemName(sprite.spriteName) +" を手に入れました。";
 		}else{
 			print("No Value!");
 		}
 		// Only the Twitter post gets hashtags.
 		if(e.name == "ButtonTwitter")
-			OnTwitter(es+" #tori_watch #とりおっち ");
+			OnTwitter(message+" #tori_watch #とりおっち ");
 		else
-			OnFacebook (es);
+			OnFacebook (message);
 	}
 	
 	public void OnTwitter (string txt) {
