@@ -44,19 +44,16 @@ public class BirdThumbController : MonoBehaviour
     {
         if (Input.touchCount > 0)
         {
-            Vector2 delta = Input.GetTouch(0).deltaPosition;
-            transform.Rotate(delta.y * speed * 10, -delta.x * speed * 10, 0, Space.World);
-            float ang = 20f;
+            Vector2 touchDelta = Input.GetTouch(0).deltaPosition;
+            transform.Rotate(touchDelta.y * speed * 10, -touchDelta.x * speed * 10, 0, Space.World);
              // Clamps raw quaternion x and z components to keep the model from tipping far; y
              // rotation stays free.
-             float tempX = Mathf.Clamp(transform.rotation.x, -0.1f, 0.1f);
-            Quaternion tempEular = transform.rotation;
-            tempEular.x = tempX;
-            transform.rotation = tempEular;
-            float tempZ = Mathf.Clamp(transform.rotation.z, -0.1f, 0.1f);
-            Quaternion tempEular2 = transform.rotation;
-            tempEular2.z = tempZ;
-            transform.rotation = tempEular2;
+            Quaternion rotation = transform.rotation;
+            rotation.x = Mathf.Clamp(rotation.x, -0.1f, 0.1f);
+            transform.rotation = rotation;
+            rotation = transform.rotation;
+            rotation.z = Mathf.Clamp(rotation.z, -0.1f, 0.1f);
+            transform.rotation = rotation;
 
         }
     }

@@ -92,12 +92,11 @@ public class SaveSettingController : MonoBehaviour{
 
 			gameController.saveGameData ();
 			birdFactory.saveBirdData ();
-			var dtn = System.DateTime.Now;
-			long tik = dtn.Ticks;
+			long ticks = System.DateTime.Now.Ticks;
 			if (viewController.getViewState() != "START") {
 				// The save time is stored as DateTime ticks in a string, because PlayerPrefs has
 				// no 64-bit integer setter.
-				PlayerPrefs.SetString ("datetime",tik.ToString());
+				PlayerPrefs.SetString ("datetime",ticks.ToString());
 			}
 			// Writes all keys set above to disk at once, so a kill right after the quit still
 			// keeps them.
