@@ -14,28 +14,29 @@ public class BirdInventory : MonoBehaviour
 
     public void Awake()
     {
-        birdInventory = new int[69];
-        birdCount = new int[69];
+        birdInventory = new int[(int)InventoryBird.COUNT_NUM_BIRDS];
+        birdCount = new int[(int)InventoryBird.COUNT_NUM_BIRDS];
         for (int i = 0; i < birdInventory.Length; i++)
         {
-            // Assumes the enum has at least 69 values in index order; a shorter enum throws here.
+            // The arrays have one slot for each InventoryBird value before the count marker.
             birdDataTypes = (InventoryBird[])Enum.GetValues(typeof(InventoryBird));
             
-            int temp = PlayerPrefs.GetInt("bird_" + birdDataTypes[i]);
-            int temp2 = PlayerPrefs.GetInt("birdCount_" + birdDataTypes[i]);
+            int savedState = PlayerPrefs.GetInt("bird_" + birdDataTypes[i]);
+            int savedCount = PlayerPrefs.GetInt("birdCount_" + birdDataTypes[i]);
             
-            if(temp == 0)birdInventory[i] = 0;
-            else birdInventory[i] = temp;
-            if(temp2 == 0)birdCount[i] = 0;
-            else birdCount[i] = temp2;
+            if(savedState == 0)birdInventory[i] = 0;
+            else birdInventory[i] = savedState;
+            if(savedCount == 0)birdCount[i] = 0;
+            else birdCount[i] = savedCount;
         
         }
         
-        // A fresh save (species 1 still locked) starts with species 1, 4 and 5 unlocked.
-        if(birdInventory[1] < 1){
-        	birdInventory[1] = 1;	
-        	birdInventory[5] = 1;	
-        	birdInventory[4] = 1;
+        // A fresh save (the tree sparrow still locked) starts with the tree sparrow and both
+        // starlings unlocked.
+        if(birdInventory[(int)InventoryBird.Passer_montanus_C] < 1){
+        	birdInventory[(int)InventoryBird.Passer_montanus_C] = 1;	
+        	birdInventory[(int)InventoryBird.Sturnus_cineraceus_M] = 1;	
+        	birdInventory[(int)InventoryBird.Sturnus_cineraceus_F] = 1;
         }
         
     }

@@ -8,21 +8,21 @@ public class FeedInventory : MonoBehaviour {
 	public InventoryFeed[] feedDataTypes;
 				  
 	public virtual void Awake () {
-		// Holds a count for each of the first 9 InventoryFeed values, indexed by their enum order.
-		feedInventory = new int[9];
+		// Holds a count for each InventoryFeed value before the count marker, indexed by their enum order.
+		feedInventory = new int[(int)InventoryFeed.COUNT_NUM_FEEDS];
 		
 		//	PlayerPrefsから読み込む
 		for(int i=0; i<feedInventory.Length; i++){
 			feedDataTypes = (InventoryFeed[])System.Enum.GetValues(typeof(InventoryFeed));
 			// Stored counts are read from the key "feed_" plus the enum name; a missing key reads
 			// as 0.
-			int num = PlayerPrefs.GetInt("feed_" + feedDataTypes[i]);
-			if(num == 0) feedInventory[i] = 0;
-			else feedInventory[i] = num;
+			int savedCount = PlayerPrefs.GetInt("feed_" + feedDataTypes[i]);
+			if(savedCount == 0) feedInventory[i] = 0;
+			else feedInventory[i] = savedCount;
 		}
 		
-		//	ひまわりの種は持っていない状態であれば入手する
-		if(feedInventory[2] < 1) feedInventory[2] = 1;
+		//	パンくずは持っていない状態であれば入手する
+		if(feedInventory[(int)InventoryFeed.BREAD_CRUMB] < 1) feedInventory[(int)InventoryFeed.BREAD_CRUMB] = 1;
 		
 	}
 	

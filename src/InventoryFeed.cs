@@ -11,7 +11,7 @@ public enum InventoryFeed
 	INSECT,
 	SMALL_FISH,
 	/// <summary>
-	/// Count marker for the feeds, despite its name.
+	/// Count marker for the feeds; keep it last.
 	/// </summary>
-	COUNT_NUM_BIRDS,
+	COUNT_NUM_FEEDS,
 }

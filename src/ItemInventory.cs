@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using System;
 using UnityEngine;
 
@@ -23,38 +22,38 @@ public class ItemInventory : MonoBehaviour
 	/// </summary>
 	public virtual void Awake()
 	{
-		itemInventory = new int[10];
-		for (int num = 0; num < itemInventory.Length; num++)
+		itemInventory = new int[(int)InventoryItem.COUNT_NUM_ITEMS];
+		for (int i = 0; i < itemInventory.Length; i++)
 		{
 			itemDataTypes = (InventoryItem[])Enum.GetValues(typeof(InventoryItem));
-			int @int = PlayerPrefs.GetInt(RuntimeServices.op_Addition("item_", itemDataTypes[num]));
-			if (@int == 0)
+			int savedStage = PlayerPrefs.GetInt("item_" + itemDataTypes[i]);
+			if (savedStage == 0)
 			{
-				itemInventory[num] = 0;
+				itemInventory[i] = 0;
 			}
 			else
 			{
-				itemInventory[num] = @int;
+				itemInventory[i] = savedStage;
 			}
 		}
 		// Basket, vat and bush are always at least purchasable.
-		if (itemInventory[1] < 1)
+		if (itemInventory[(int)InventoryItem.BASKET] < 1)
 		{
-			itemInventory[1] = 1;
+			itemInventory[(int)InventoryItem.BASKET] = 1;
 		}
-		if (itemInventory[6] < 1)
+		if (itemInventory[(int)InventoryItem.VAT] < 1)
 		{
-			itemInventory[6] = 1;
+			itemInventory[(int)InventoryItem.VAT] = 1;
 		}
-		if (itemInventory[8] < 1)
+		if (itemInventory[(int)InventoryItem.BUSH] < 1)
 		{
-			itemInventory[8] = 1;
+			itemInventory[(int)InventoryItem.BUSH] = 1;
 		}
 		// Restores the microphone's unlocked stage when the vat was already bought, in case that
 		// step was not saved.
-		if (itemInventory[6] == 2 && itemInventory[7] == 0)
+		if (itemInventory[(int)InventoryItem.VAT] == 2 && itemInventory[(int)InventoryItem.MICROPHONE] == 0)
 		{
-			itemInventory[7] = 1;
+			itemInventory[(int)InventoryItem.MICROPHONE] = 1;
 		}
 	}
 

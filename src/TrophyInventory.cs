@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using System;
 using UnityEngine;
 
@@ -18,37 +17,37 @@ public class TrophyInventory : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Loads each stage from PlayerPrefs under "trophy_" plus the enum name. The array size of 46
-	/// requires the enum to have at least that many values.
+	/// Loads each stage from PlayerPrefs under "trophy_" plus the enum name, one for each trophy
+	/// before the count marker.
 	/// </summary>
 	public virtual void Awake()
 	{
-		trophyInventory = new int[46];
-		for (int num = 0; num < trophyInventory.Length; num++)
+		trophyInventory = new int[(int)InventoryTrophy.COUNT_NUM_TROPHIES];
+		for (int i = 0; i < trophyInventory.Length; i++)
 		{
 			trophyDataTypes = (InventoryTrophy[])Enum.GetValues(typeof(InventoryTrophy));
-			int @int = PlayerPrefs.GetInt(RuntimeServices.op_Addition("trophy_", trophyDataTypes[num]));
-			if (@int == 0)
+			int savedStage = PlayerPrefs.GetInt("trophy_" + trophyDataTypes[i]);
+			if (savedStage == 0)
 			{
-				trophyInventory[num] = 0;
+				trophyInventory[i] = 0;
 			}
 			else
 			{
-				trophyInventory[num] = @int;
+				trophyInventory[i] = savedStage;
 			}
 		}
 		// These trophies start at a minimum stage on every load, even without saved progress.
-		if (trophyInventory[38] < 2)
+		if (trophyInventory[(int)InventoryTrophy.Watch1] < 2)
 		{
-			trophyInventory[38] = 2;
+			trophyInventory[(int)InventoryTrophy.Watch1] = 2;
 		}
-		if (trophyInventory[39] < 1)
+		if (trophyInventory[(int)InventoryTrophy.Watch1000] < 1)
 		{
-			trophyInventory[39] = 1;
+			trophyInventory[(int)InventoryTrophy.Watch1000] = 1;
 		}
-		if (trophyInventory[1] < 1)
+		if (trophyInventory[(int)InventoryTrophy.Passer_montanus] < 1)
 		{
-			trophyInventory[1] = 1;
+			trophyInventory[(int)InventoryTrophy.Passer_montanus] = 1;
 		}
 	}
 
@@ -90,7 +89,7 @@ public class TrophyInventory : MonoBehaviour
 		if (trophyInventory[(int)trophy] == 2)
 		{
 			trophyInventory[(int)trophy] = 3;
-			gameObject.SendMessage("trophyAchieveInfo", (object)trophy);
+			gameObject.SendMessage("trophyAchieveInfo", trophy);
 		}
 	}
 }
