@@ -14,7 +14,7 @@ public class BirdSelect : MonoBehaviour {
 	
 	public virtual void OnClick () {
 		if(Input.GetMouseButtonDown(0)){
-			Vector2 inputPoint = (Vector2)(Input.mousePosition);
+			Vector2 inputPoint = Input.mousePosition;
 			RaycastHit hit = new RaycastHit();
 			
 			// The ray is cast from the third camera in Camera.allCameras, so that camera order

@@ -18,7 +18,7 @@ public class FeedStatus : MonoBehaviour {
 	
 	public virtual void Start () {
 		
-		gameController = GameObject.Find("GameController") as GameObject;
+		gameController = GameObject.Find("GameController");
 		
 		label = transform.FindChild("Label").GetComponent(typeof(UILabel)) as UILabel;
 		label.text = cost.ToString();

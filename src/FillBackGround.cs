@@ -7,15 +7,13 @@ public class FillBackGround : MonoBehaviour {
 		
 		// The scale is set in pixels, so the object fills the screen only under a pixel-sized UI
 		// root.
-		float width = Screen.width;
-		Vector3 x = transform.localScale;
-		x.x = width;
-		transform.localScale = x;
+		Vector3 scale = transform.localScale;
+		scale.x = Screen.width;
+		transform.localScale = scale;
 		
-		float height = Screen.height;
-		Vector3 y = transform.localScale;
-		y.y = height;
-		transform.localScale = y;
+		scale = transform.localScale;
+		scale.y = Screen.height;
+		transform.localScale = scale;
 	}
 	
 	public virtual void Update () {

@@ -78,7 +78,7 @@ public class OnShakeEvent : MonoBehaviour {
 		
 		// The int overload of Random.Range returns 0 or 1, so only the first two targets are ever
 		// chosen.
-		gc.setFlyAwayPos(flyAwayPos[(int)Random.Range(0,2)].transform.position);
+		gc.setFlyAwayPos(flyAwayPos[Random.Range(0,2)].transform.position);
 
 			GameObject[] birds=bf.getBirdsList();
 			for (int i = 0; i < birds.Length; i++) {
@@ -91,7 +91,7 @@ public class OnShakeEvent : MonoBehaviour {
 	public void AccipiterEvent(){
 		shaked=true;
 		
-		gc.setFlyAwayPos(flyAwayPos[(int)Random.Range(0,2)].transform.position);
+		gc.setFlyAwayPos(flyAwayPos[Random.Range(0,2)].transform.position);
 		
 		GameObject[] birds=bf.getBirdsList();
 		for (int i = 0; i < birds.Length; i++) {

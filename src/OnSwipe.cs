@@ -28,7 +28,7 @@ public class OnSwipe : MonoBehaviour {
    	if(gc.getEnding() == 0){
    		// Before an ending, pages holding extra birds are hidden, eight birds per page: 10 pages
    		// and 9 extra birds give 10 - ceil(9/8) = 8 pages.
-   		maxPage = (int)((viewController.bookPages.Length) - Mathf.Ceil((float)viewController.getExtraBirdNum() / (float)8));
+   		maxPage = (int)(viewController.bookPages.Length - Mathf.Ceil((float)viewController.getExtraBirdNum() / 8));
    	}else{
    		maxPage = viewController.bookPages.Length;
    	}
@@ -59,15 +59,13 @@ public class OnSwipe : MonoBehaviour {
 			oldX = t.position.x;
 		}
 		if (t.phase == TouchPhase.Moved) {
-			Vector2 current = t.position;
 			// Positive defX means the finger moved left, so the book slides left toward the next
 			// page.
-			defX = oldX - current.x;
+			defX = oldX - t.position.x;
 			if(this.IsSwipe()){
 				isSwipe = true;
-				float n = transform.localPosition.x - defX;
 				Vector3 position = transform.localPosition;
-				position.x = n;
+				position.x -= defX;
 				transform.localPosition = position;
 				// currentPage is 1-based, so bookPages[currentPage] is the page to the right and
 				// bookPages[currentPage-2] the page to the left; they are activated before they
@@ -167,7 +165,7 @@ public class OnSwipe : MonoBehaviour {
 		((BoxCollider)e.transform.GetComponent(typeof(BoxCollider))).enabled = false;
 		// Indicator names must hold a page index after the first underscore, e.g. "Indicator_2"
 		// scrolls to the third page.
-		var btnName = e.name.Split("_"[0]);
+		var btnName = e.name.Split('_');
 		isScroll = true;
 		Scroll(int.Parse(btnName[1]));
 	}

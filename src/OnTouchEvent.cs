@@ -29,11 +29,11 @@ public class OnTouchEvent : MonoBehaviour {
 				
 				RaycastHit hit = new RaycastHit();
 	
-				Ray tHit = Camera.main.ScreenPointToRay(touchPosition);
+				Ray ray = Camera.main.ScreenPointToRay(touchPosition);
 				
-				if(Camera.main == null) tHit = Camera.current.ScreenPointToRay(touchPosition);
+				if(Camera.main == null) ray = Camera.current.ScreenPointToRay(touchPosition);
 				
-				if(Physics.Raycast(tHit, out hit)){
+				if(Physics.Raycast(ray, out hit)){
 					
 					// Any object hit receives "Capture", with no check on its tag or the view
 					// state.
@@ -52,11 +52,11 @@ public class OnTouchEvent : MonoBehaviour {
 			
 			RaycastHit hit = new RaycastHit();
 			
-			Ray tHit = Camera.main.ScreenPointToRay(touchPosition);
+			Ray ray = Camera.main.ScreenPointToRay(touchPosition);
 			
-			if(Camera.main == null) tHit = Camera.current.ScreenPointToRay(touchPosition);
+			if(Camera.main == null) ray = Camera.current.ScreenPointToRay(touchPosition);
 			
-			if(Physics.Raycast(tHit, out hit) && hit.transform.gameObject.tag == "Bird" && viewController.getViewState() == "Game"){
+			if(Physics.Raycast(ray, out hit) && hit.transform.gameObject.tag == "Bird" && viewController.getViewState() == "Game"){
 
 				BirdStatus hb = (BirdStatus)hit.transform.GetComponent(typeof(BirdStatus));
 				BirdInventory bi = (BirdInventory)GetComponent (typeof(BirdInventory));
@@ -75,7 +75,7 @@ public class OnTouchEvent : MonoBehaviour {
 					}else{
 						GameController gc = (GameController)gameObject.GetComponent (typeof(GameController));
 						// Chooses only between the first two targets, as in OnShakeEvent.
-						gc.setFlyAwayPos(flyAwayPos[(int)Random.Range(0,2)].transform.position);
+						gc.setFlyAwayPos(flyAwayPos[Random.Range(0,2)].transform.position);
 						hb.setShaked(true);
 					}
 				}else{

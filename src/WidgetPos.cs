@@ -26,7 +26,7 @@ public class WidgetPos : MonoBehaviour {
 		// "Background".
 		if (xScale==0&&yScale==0)
 		{
-			Transform bg = transform.FindChild("Background").transform;
+			Transform bg = transform.FindChild("Background");
 			xScale = bg.localScale.x;
 			yScale = bg.localScale.y;
 		}
