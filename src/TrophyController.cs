@@ -16,7 +16,7 @@ public class TrophyController : MonoBehaviour
 
 		public virtual void  Start ()
 		{
-				// All four inventories are looked up on this same GameObject, so it must hold them
+				// All four components are looked up on this same GameObject, so it must hold them
 				// before Start runs; ti is read straight away.
 				bi = (BirdInventory)gameObject.GetComponent (typeof(BirdInventory));
 				ti = (TrophyInventory)gameObject.GetComponent (typeof(TrophyInventory));
@@ -221,11 +221,10 @@ public class TrophyController : MonoBehaviour
 				// This gathers CharacterController rather than BirdController, so a bird with no
 				// CharacterController is not counted here even when the other flock checks would
 				// count it.
-				CharacterController[] csarray = birdFolder.transform.GetComponentsInChildren<CharacterController> ();
+				CharacterController[] controllers = birdFolder.transform.GetComponentsInChildren<CharacterController> ();
 
-				for (int i = 0; i < csarray.Length; i++) {  //配列の数だけループ
-						GameObject tmpObj = csarray [i].gameObject;
-						BirdStatus birdStatus = (BirdStatus)tmpObj.GetComponent (typeof(BirdStatus));
+				for (int i = 0; i < controllers.Length; i++) {  //配列の数だけループ
+						BirdStatus birdStatus = (BirdStatus)controllers [i].gameObject.GetComponent (typeof(BirdStatus));
 
 						//スズメならカウント
 						if (birdStatus.sciName == "Passer montanus") {
@@ -260,8 +259,7 @@ public class TrophyController : MonoBehaviour
     
 				//配列の数だけループ
 				for (int i = 0; i < b.Length; i++) {
-						GameObject tmpObj = b [i].gameObject;
-						BirdStatus birdStatus = (BirdStatus)tmpObj.GetComponent (typeof(BirdStatus));
+						BirdStatus birdStatus = (BirdStatus)b [i].gameObject.GetComponent (typeof(BirdStatus));
 						//ムクドリじゃなければスルー
 						if (birdStatus.sciName != "Sturnus cineraceus") {
 								continue;
@@ -280,9 +278,9 @@ public class TrophyController : MonoBehaviour
      * 個別条件④：ヒヨドリの「ヒーヨ、ヒヨヒヨヒヨ」鳴き声を聞く
      * ------------------------------------
      * */
-		public virtual void  Hypsipetes_amaurotis (bool @bool)
+		public virtual void  Hypsipetes_amaurotis (bool observed)
 		{
-				if (!@bool) {
+				if (!observed) {
 						return;
 				}
 
@@ -307,8 +305,7 @@ public class TrophyController : MonoBehaviour
 				int totalNum = 0;
 				//配列の数だけループ
 				for (int i = 0; i < b.Length; i++) {
-						GameObject tmpObj = b [i].gameObject;
-						BirdStatus birdStatus = (BirdStatus)tmpObj.GetComponent (typeof(BirdStatus));
+						BirdStatus birdStatus = (BirdStatus)b [i].gameObject.GetComponent (typeof(BirdStatus));
 
 						// A bird is counted once at most, under the first name it matches. The
 						// trophy needs at least one of each species and a combined total of at
@@ -352,8 +349,7 @@ public class TrophyController : MonoBehaviour
 				int totalNum = 0;
 				//配列の数だけループ
 				for (int i = 0; i < b.Length; i++) {
-						GameObject tmpObj = b [i].gameObject;
-						BirdStatus birdStatus = (BirdStatus)tmpObj.GetComponent (typeof(BirdStatus));
+						BirdStatus birdStatus = (BirdStatus)b [i].gameObject.GetComponent (typeof(BirdStatus));
 
 						if (birdStatus.sciName == "Parus minor") {
 								parusCount++;
@@ -391,9 +387,9 @@ public class TrophyController : MonoBehaviour
      * 個別条件⑤：岩場で鳴くイソヒヨドリを観察する
      * ------------------------------------
      * */
-		public virtual void  Monticola_solitarius (bool @bool)
+		public virtual void  Monticola_solitarius (bool observed)
 		{
-				if (!@bool) {
+				if (!observed) {
 						return;
 				}
 
@@ -422,8 +418,7 @@ public class TrophyController : MonoBehaviour
 								continue;
 						}
 
-						GameObject tmpObj = b [i].gameObject;
-						BirdStatus birdStatus = (BirdStatus)tmpObj.GetComponent (typeof(BirdStatus));
+						BirdStatus birdStatus = (BirdStatus)b [i].gameObject.GetComponent (typeof(BirdStatus));
 
 						//メジロ以外はスルー
 						if (birdStatus.sciName != "Zosterops japonicus") {
@@ -484,9 +479,9 @@ public class TrophyController : MonoBehaviour
      * 個別条件⑦：ミソサザイの囀りを聞く
      * ------------------------------------
      * */
-		public virtual void  Troglodytes_troglodytes (bool @bool)
+		public virtual void  Troglodytes_troglodytes (bool observed)
 		{
-				if (!@bool) {
+				if (!observed) {
 						return;
 				}
 
@@ -499,9 +494,9 @@ public class TrophyController : MonoBehaviour
      * 個別条件⑧：ウグイスの囀りを聞く
      * ------------------------------------
      * */
-		public virtual void  Cettia_diphone (bool @bool)
+		public virtual void  Cettia_diphone (bool observed)
 		{
-				if (!@bool) {
+				if (!observed) {
 						return;
 				}
 
@@ -514,9 +509,9 @@ public class TrophyController : MonoBehaviour
      * 個別条件⑨：コマドリの囀りを聞く
      * ------------------------------------
      * */
-		public virtual void  Luscinia_akahige (bool @bool)
+		public virtual void  Luscinia_akahige (bool observed)
 		{
-				if (!@bool) {
+				if (!observed) {
 						return;
 				}
 
@@ -529,9 +524,9 @@ public class TrophyController : MonoBehaviour
      * 個別条件⑩：草むらで鳴くアカハラを観察する
      * ------------------------------------
      * */
-		public virtual void  Turdus_chrysolaus (bool @bool)
+		public virtual void  Turdus_chrysolaus (bool observed)
 		{
-				if (!@bool) {
+				if (!observed) {
 						return;
 				}
 
@@ -544,9 +539,9 @@ public class TrophyController : MonoBehaviour
      * 個別条件⑪：オオルリのさえずりを聞く
      * -----------------------------------
      * */
-		public virtual void  Cyanoptila_cyanomelana (bool @bool)
+		public virtual void  Cyanoptila_cyanomelana (bool observed)
 		{
-				if (@bool == false) {
+				if (observed == false) {
 						return;
 				}
 
@@ -558,9 +553,9 @@ public class TrophyController : MonoBehaviour
      * 個別条件⑫：空中を舞うヒバリを観察する
      * -----------------------------------
      * */
-		public virtual void  Alauda_arvensis (bool @bool)
+		public virtual void  Alauda_arvensis (bool observed)
 		{
-				if (@bool == false) {
+				if (observed == false) {
 						return;
 				}
 
@@ -585,13 +580,11 @@ public class TrophyController : MonoBehaviour
 
 				//配列の数だけループ
 				for (int i = 0; i < b.Length; i++) {
-						GameObject tmpObj = b [i].gameObject;
-						BirdStatus birdStatus = (BirdStatus)tmpObj.GetComponent (typeof(BirdStatus));
+						BirdStatus birdStatus = (BirdStatus)b [i].gameObject.GetComponent (typeof(BirdStatus));
             
 						//地面しか対象にしないので他の場所にいたらスキップ
-						string tmpStand = b [i].getStandPos ();
 						//今見ている場所が地面でなければ飛ばす
-						if (tmpStand != "Ground") {
+						if (b [i].getStandPos () != "Ground") {
 								continue;
 						}
             
@@ -644,8 +637,8 @@ public class TrophyController : MonoBehaviour
      * */
 		public virtual void  Emberiza ()
 		{
-				int cioidesFlg = 0;
-				int fucataFlg = 0;
+				int cioidesCount = 0;
+				int fucataCount = 0;
 
 				//条件に合致する鳥の数を数える
 				BirdController[] b = birdFolder.transform.GetComponentsInChildren<BirdController> ();
@@ -660,19 +653,18 @@ public class TrophyController : MonoBehaviour
 								continue;
 						}
             print(action);
-						GameObject tmpObj = b [i].gameObject;
-						BirdStatus birdStatus = (BirdStatus)tmpObj.GetComponent (typeof(BirdStatus));
+						BirdStatus birdStatus = (BirdStatus)b [i].gameObject.GetComponent (typeof(BirdStatus));
 						
 						//ホオジロとホオアカを数える
 						if (birdStatus.sciName == "Emberiza cioides") {
-								cioidesFlg++;
+								cioidesCount++;
 						} else if (birdStatus.sciName == "Emberiza fucata") {
-								fucataFlg++;
+								fucataCount++;
 						}
 				}
 				//条件に合致していたらトロフィーゲットー
 
-				if (cioidesFlg > 0 && fucataFlg > 0) {
+				if (cioidesCount > 0 && fucataCount > 0) {
 						ti.trophyAchieve (InventoryTrophy.Emberiza);
 				}
 		}
@@ -683,45 +675,44 @@ public class TrophyController : MonoBehaviour
      * */
 		public virtual void  Feeding_Party ()
 		{
-				int feedingFlg = 0;
-				int zoo = 0;
+				int birdCount = 0;
+				int groupCount = 0;
 				BirdController[] b = birdFolder.transform.GetComponentsInChildren<BirdController> ();
-				bool[] flg = new bool[6];
+				bool[] groupSeen = new bool[6];
 
 				for (int i = 0; i < b.Length; i++) {
-						GameObject tmpObj = b [i].gameObject;
-						BirdStatus birdStatus = (BirdStatus)tmpObj.GetComponent (typeof(BirdStatus));
+						BirdStatus birdStatus = (BirdStatus)b [i].gameObject.GetComponent (typeof(BirdStatus));
 
 						if (birdStatus.sciName == "Parus minor") {
-								feedingFlg++;
-								flg [0] = true;
+								birdCount++;
+								groupSeen [0] = true;
 						} else if (birdStatus.sciName == "Poecile montanus") {
-								feedingFlg++;
-								flg [1] = true;
+								birdCount++;
+								groupSeen [1] = true;
 						} else if (birdStatus.sciName == "Poecile varius varius" || birdStatus.sciName == "Poecile varius owstoni") {
-								feedingFlg++;
-								flg [2] = true;
+								birdCount++;
+								groupSeen [2] = true;
 						} else if (birdStatus.sciName == "Aegithalos caudatus") {
-								feedingFlg++;
-								flg [3] = true;
+								birdCount++;
+								groupSeen [3] = true;
 						} else if (birdStatus.sciName == "Zosterops japonicus") {
-								feedingFlg++;
-								flg [4] = true;
+								birdCount++;
+								groupSeen [4] = true;
 						} else if (birdStatus.sciName == "Sitta europaea") {
-								feedingFlg++;
-								flg [5] = true;
+								birdCount++;
+								groupSeen [5] = true;
 						}
 				}
 
-				for (int i = 0; i < flg.Length; i++) {
-						if (flg [i])
-								zoo++;
+				for (int i = 0; i < groupSeen.Length; i++) {
+						if (groupSeen [i])
+								groupCount++;
 				}
 
-				// feedingFlg counts birds and zoo counts distinct groups. For example 4 Parus
+				// birdCount counts birds and groupCount counts distinct groups. For example 4 Parus
 				// minor and 2 Zosterops japonicus give 6 birds in only 2 groups, so this fails
 				// until a third group appears.
-				if (feedingFlg >= 6 && zoo >= 3) {		
+				if (birdCount >= 6 && groupCount >= 3) {		
 						ti.trophyAchieve (InventoryTrophy.Feeding_Party);
 				}
 		}
@@ -730,9 +721,9 @@ public class TrophyController : MonoBehaviour
      * 個別条件⑱：エナガの採餌を観察する
      * ------------------------------------
      * */
-		public virtual void  Aegithalos_caudatus (bool @bool)
+		public virtual void  Aegithalos_caudatus (bool observed)
 		{
-				if (!@bool) {
+				if (!observed) {
 						return;
 				}
 
@@ -747,7 +738,7 @@ public class TrophyController : MonoBehaviour
      * */
 		public virtual void  Cyanopica_cyanus ()
 		{
-				int cCton = 0;
+				int cyanopicaCount = 0;
 
 				//条件に合致する鳥の数を数える
 				BirdController[] b = birdFolder.transform.GetComponentsInChildren<BirdController> ();
@@ -759,14 +750,13 @@ public class TrophyController : MonoBehaviour
 						if (action != "Tweet")
 								continue;
 
-						GameObject tmpObj = b [i].gameObject;
-						BirdStatus birdStatus = (BirdStatus)tmpObj.GetComponent (typeof(BirdStatus));
+						BirdStatus birdStatus = (BirdStatus)b [i].gameObject.GetComponent (typeof(BirdStatus));
 
 						if (birdStatus.sciName == "Cyanopica cyanus")
-								cCton++;
+								cyanopicaCount++;
 				}
 
-				if (cCton >= 2)
+				if (cyanopicaCount >= 2)
 						ti.trophyAchieve (InventoryTrophy.Cyanopica_cyanus);
 		}
 
@@ -774,9 +764,9 @@ public class TrophyController : MonoBehaviour
      * 個別条件14：くちばし笛が鳴って専用アイテム取得
      * ------------------------------------
      * */
-		public virtual void  Pyrrhula_pyrrhula (bool @bool)
+		public virtual void  Pyrrhula_pyrrhula (bool observed)
 		{
-				if (!@bool) {
+				if (!observed) {
 						return;
 				}
 
@@ -789,9 +779,9 @@ public class TrophyController : MonoBehaviour
      * 個別条件⑱：ゴジュウカラが逆さになると専用アイテム取得
      * ------------------------------------
      * */
-		public virtual void  Sitta_europaea (bool @bool)
+		public virtual void  Sitta_europaea (bool observed)
 		{
-				if (!@bool) {
+				if (!observed) {
 						return;
 				}
 
@@ -804,9 +794,9 @@ public class TrophyController : MonoBehaviour
      * 個別条件⑭：あすこでキクイタダキがエサを取ると専用アイテム取得
      * ------------------------------------
      * */
-		public virtual void  Regulus_regulus (bool @bool)
+		public virtual void  Regulus_regulus (bool observed)
 		{
-				if (!@bool) {
+				if (!observed) {
 						return;
 				}
 
@@ -819,9 +809,9 @@ public class TrophyController : MonoBehaviour
      * 個別条件⑭：あすこでキビタキがエサを取ると専用アイテム取得
      * ------------------------------------
      * */
-		public virtual void  Ficedula_narcissina (bool @bool)
+		public virtual void  Ficedula_narcissina (bool observed)
 		{
-				if (!@bool) {
+				if (!observed) {
 						return;
 				}
 
@@ -834,8 +824,8 @@ public class TrophyController : MonoBehaviour
      * 個別条件⑪：コゲラのドラミングを観察する
      * -----------------------------------
      * */
-		public virtual void Dendrocopos_kizuki(bool @bool) {
-        if (!@bool) {
+		public virtual void Dendrocopos_kizuki(bool observed) {
+        if (!observed) {
             return;
         }
 
@@ -847,8 +837,8 @@ public class TrophyController : MonoBehaviour
      * 個別条件⑪：アカゲラのドラミングを観察する
      * -----------------------------------
      * */
-		public virtual void Dendrocopos_major(bool @bool) {
-        if (!@bool) {
+		public virtual void Dendrocopos_major(bool observed) {
+        if (!observed) {
             return;
         }
 
@@ -860,8 +850,8 @@ public class TrophyController : MonoBehaviour
      * 個別条件⑪：アオゲラのドラミングを観察する
      * -----------------------------------
      * */
-		public virtual void Picus_awokera(bool @bool) {
-        if (!@bool) {
+		public virtual void Picus_awokera(bool observed) {
+        if (!observed) {
             return;
         }
 
@@ -885,9 +875,9 @@ public class TrophyController : MonoBehaviour
      * 個別条件27：アイテムを取って観察していると取得
      * ------------------------------------
      * */
-		public virtual void  Lanius (bool @bool)
+		public virtual void  Lanius (bool observed)
 		{
-				if (!@bool) {
+				if (!observed) {
 						return;
 				}
 
@@ -900,9 +890,9 @@ public class TrophyController : MonoBehaviour
      * 個別条件28：アイテムを取って狩りを観察していると取得
      * ------------------------------------
      * */
-		public virtual void  Lanius_Hunting (bool @bool)
+		public virtual void  Lanius_Hunting (bool observed)
 		{
-				if (!@bool) {
+				if (!observed) {
 						return;
 				}
 
@@ -915,9 +905,9 @@ public class TrophyController : MonoBehaviour
      * 個別条件29：鳴き声を聞かせて専用アイテム取得
      * ------------------------------------
      * */
-		public virtual void  Cuculus_poliocephalus (bool @bool)
+		public virtual void  Cuculus_poliocephalus (bool observed)
 		{
-				if (!@bool) {
+				if (!observed) {
 						return;
 				}
 
@@ -930,9 +920,9 @@ public class TrophyController : MonoBehaviour
      * 個別条件14：アイテムを取って近づいているとトロフィー
      * ------------------------------------
      * */
-		public virtual void  Pitta_nympha (bool @bool)
+		public virtual void  Pitta_nympha (bool observed)
 		{
-				if (!@bool) {
+				if (!observed) {
 						return;
 				}
 
@@ -945,9 +935,9 @@ public class TrophyController : MonoBehaviour
      * 個別条件32：狩り中カワセミからアイテム取得
      * ------------------------------------
      * */
-		public virtual void  Alcedo_atthis (bool @bool)
+		public virtual void  Alcedo_atthis (bool observed)
 		{
-				if (!@bool) {
+				if (!observed) {
 						return;
 				}
 
@@ -960,9 +950,9 @@ public class TrophyController : MonoBehaviour
      * 個別条件33：狩り中アカショウビンからアイテム取得
      * ------------------------------------
      * */
-		public virtual void  Halcyon_coromando (bool @bool)
+		public virtual void  Halcyon_coromando (bool observed)
 		{
-				if (!@bool) {
+				if (!observed) {
 						return;
 				}
 
@@ -975,9 +965,9 @@ public class TrophyController : MonoBehaviour
      * 個別条件33：狩り中ブッポソウからアイテム取得
      * ------------------------------------
      * */
-		public virtual void  Eurystomus_orientalis (bool @bool)
+		public virtual void  Eurystomus_orientalis (bool observed)
 		{
-				if (!@bool) {
+				if (!observed) {
 						return;
 				}
 
@@ -990,9 +980,9 @@ public class TrophyController : MonoBehaviour
      * 個別条件28：三階以上でアイテム取得
      * ------------------------------------
      * */
-		public virtual void  Terpsiphone_atrocaudata (bool @bool)
+		public virtual void  Terpsiphone_atrocaudata (bool observed)
 		{
-				if (!@bool) {
+				if (!observed) {
 						return;
 				}
 
@@ -1006,9 +996,9 @@ public class TrophyController : MonoBehaviour
      * 個別条件27：アイテムを取って観察していると取得
      * ------------------------------------
      * */
-		public virtual void  Accipiter_gularis (bool @bool)
+		public virtual void  Accipiter_gularis (bool observed)
 		{
-				if (!@bool) {
+				if (!observed) {
 						return;
 				}
 
