@@ -147,7 +147,7 @@ public class TutorialController : MonoBehaviour {
 		// Waits 20 frames before the panel opens, so the stage and HUD enabled above get a few
 		// frames to set up first.
 		if ( !this.tutorialPanel.activeInHierarchy){
-			for ( int cnt = 0; cnt < 20; cnt++ ){
+			for ( int frame = 0; frame < 20; frame++ ){
 				yield return null;
 			}
 
@@ -340,8 +340,6 @@ public class TutorialController : MonoBehaviour {
 
 	public IEnumerator FeedExp (){
 
-		bool	ass	= true;
-
 		GameObject		bread	= this.vc.feedPanel.transform.FindChild( "BREAD_CRUMB" ).gameObject;
 		GameObject		empty	= this.vc.feedPanel.transform.FindChild( "EMPTY" ).gameObject;
 
@@ -395,7 +393,7 @@ public class TutorialController : MonoBehaviour {
 		// bread crumb only while the feed panel is open, and the EMPTY slot is locked so bread is
 		// the only choice.
 		while ( tray[0] == null ){
-			if ( this.vc.feedPanel.activeInHierarchy == ass ){
+			if ( this.vc.feedPanel.activeInHierarchy ){
 				(empty.GetComponent( typeof(BoxCollider) ) as BoxCollider ).enabled = false;
 				this.arrow.transform.position = bread.transform.position;
 				pos = this.arrow.transform.localPosition;
@@ -611,9 +609,9 @@ public class TutorialController : MonoBehaviour {
 		// and the tutorial panel's parent once the detail page opens.
 		this.arrow.layer					= 16;
 
-		GameObject bird = GameObject.Find( "Passer_montanus_C" );
-		this.arrow.transform.parent			= bird.transform.parent;
-		this.arrow.transform.position		= bird.transform.position;
+		GameObject sparrowEntry = GameObject.Find( "Passer_montanus_C" );
+		this.arrow.transform.parent			= sparrowEntry.transform.parent;
+		this.arrow.transform.position		= sparrowEntry.transform.position;
 		pos = this.arrow.transform.localPosition;
 		pos.y = pos.y + 35;
 		this.arrow.transform.localPosition	= pos;
