@@ -36,7 +36,7 @@ public class ItemController : MonoBehaviour
 
 	/// <summary>
 	/// Scenery effects are not saved, so purchased items get their mesh, bird cap and microphone
-	/// reapplied on each start. Index 8 is BUSH, 9 is ROCK and 7 is MICROPHONE, matching SetItem.
+	/// reapplied on each start.
 	/// </summary>
 	public virtual void Start()
 	{
@@ -46,18 +46,18 @@ public class ItemController : MonoBehaviour
 		// returns null.
 		item = new Hashtable[ii.itemInventory.Length];
 		SetItem();
-		if (1 < ii.itemInventory[8])
+		if (1 < ii.itemInventory[(int)InventoryItem.BUSH])
 		{
 			setBush();
-			gameObject.SendMessage("birdMaxIncrease", (object)1);
-			gameObject.SendMessage("setButterflySpawn", (object)true);
+			gameObject.SendMessage("birdMaxIncrease", 1);
+			gameObject.SendMessage("setButterflySpawn", true);
 		}
-		if (1 < ii.itemInventory[9])
+		if (1 < ii.itemInventory[(int)InventoryItem.ROCK])
 		{
 			setRock();
-			gameObject.SendMessage("birdMaxIncrease", (object)1);
+			gameObject.SendMessage("birdMaxIncrease", 1);
 		}
-		if (1 < ii.itemInventory[7])
+		if (1 < ii.itemInventory[(int)InventoryItem.MICROPHONE])
 		{
 			gameObject.SendMessage("setUnlockMicrophone");
 		}
@@ -70,9 +70,9 @@ public class ItemController : MonoBehaviour
 	/// <summary>
 	/// The string must match one of the purchase method names below.
 	/// </summary>
-	public virtual void checkItem(string item)
+	public virtual void checkItem(string itemName)
 	{
-		StartCoroutine(item, (object)true);
+		StartCoroutine(itemName, true);
 	}
 
 	public virtual Hashtable getItem(InventoryItem i)
@@ -127,9 +127,9 @@ public class ItemController : MonoBehaviour
 	public virtual void BUSH()
 	{
 		ii.itemParchased(InventoryItem.BUSH);
-		gameObject.SendMessage("feedUnlockInfo", (object)"BUSH");
-		gameObject.SendMessage("birdMaxIncrease", (object)1);
-		gameObject.SendMessage("setButterflySpawn", (object)true);
+		gameObject.SendMessage("feedUnlockInfo", "BUSH");
+		gameObject.SendMessage("birdMaxIncrease", 1);
+		gameObject.SendMessage("setButterflySpawn", true);
 		setBush();
 		ii.itemUnlock(InventoryItem.ROCK);
 	}
@@ -137,23 +137,23 @@ public class ItemController : MonoBehaviour
 	public virtual void ROCK()
 	{
 		ii.itemParchased(InventoryItem.ROCK);
-		gameObject.SendMessage("feedUnlockInfo", (object)"ROCK");
-		gameObject.SendMessage("birdMaxIncrease", (object)1);
+		gameObject.SendMessage("feedUnlockInfo", "ROCK");
+		gameObject.SendMessage("birdMaxIncrease", 1);
 		setRock();
 	}
 
 	public virtual void VAT()
 	{
 		ii.itemParchased(InventoryItem.VAT);
-		gameObject.SendMessage("feedUnlockInfo", (object)"VAT");
-		gameObject.SendMessage("feedPalletUnlock", (object)2);
+		gameObject.SendMessage("feedUnlockInfo", "VAT");
+		gameObject.SendMessage("feedPalletUnlock", 2);
 		ii.itemUnlock(InventoryItem.MICROPHONE);
 	}
 
 	public virtual void MICROPHONE()
 	{
 		ii.itemParchased(InventoryItem.MICROPHONE);
-		gameObject.SendMessage("feedUnlockInfo", (object)"MICROPHONE");
+		gameObject.SendMessage("feedUnlockInfo", "MICROPHONE");
 		gameObject.SendMessage("setUnlockMicrophone");
 	}
 
@@ -163,68 +163,68 @@ public class ItemController : MonoBehaviour
 	/// </summary>
 	public virtual void SetItem()
 	{
-		item[1] = (Hashtable)new Boo.Lang.Hash
+		item[(int)InventoryItem.BASKET] = new Boo.Lang.Hash
 		{
-			{ "Type", (object)InventoryItem.BASKET },
-			{ "Exp", (object)"「木の実」を使用できる" },
-			{ "Cost", (object)100 },
-			{ "Cat", (object)ItemCat.FEED }
+			{ "Type", InventoryItem.BASKET },
+			{ "Exp", "「木の実」を使用できる" },
+			{ "Cost", 100 },
+			{ "Cat", ItemCat.FEED }
 		};
-		item[2] = (Hashtable)new Boo.Lang.Hash
+		item[(int)InventoryItem.BUTTERFLY_NET] = new Boo.Lang.Hash
 		{
-			{ "Type", (object)InventoryItem.BUTTERFLY_NET },
-			{ "Exp", (object)"「昆虫」を使用できる" },
-			{ "Cost", (object)500 },
-			{ "Cat", (object)ItemCat.FEED }
+			{ "Type", InventoryItem.BUTTERFLY_NET },
+			{ "Exp", "「昆虫」を使用できる" },
+			{ "Cost", 500 },
+			{ "Cat", ItemCat.FEED }
 		};
-		item[3] = (Hashtable)new Boo.Lang.Hash
+		item[(int)InventoryItem.SICKLE] = new Boo.Lang.Hash
 		{
-			{ "Type", (object)InventoryItem.SICKLE },
-			{ "Exp", (object)"「穀物」を使用できる" },
-			{ "Cost", (object)5000 },
-			{ "Cat", (object)ItemCat.FEED }
+			{ "Type", InventoryItem.SICKLE },
+			{ "Exp", "「穀物」を使用できる" },
+			{ "Cost", 5000 },
+			{ "Cat", ItemCat.FEED }
 		};
-		item[4] = (Hashtable)new Boo.Lang.Hash
+		item[(int)InventoryItem.TROWEL] = new Boo.Lang.Hash
 		{
-			{ "Type", (object)InventoryItem.TROWEL },
-			{ "Exp", (object)"「イモムシ」を使用できる" },
-			{ "Cost", (object)10000 },
-			{ "Cat", (object)ItemCat.FEED }
+			{ "Type", InventoryItem.TROWEL },
+			{ "Exp", "「イモムシ」を使用できる" },
+			{ "Cost", 10000 },
+			{ "Cat", ItemCat.FEED }
 		};
-		item[5] = (Hashtable)new Boo.Lang.Hash
+		item[(int)InventoryItem.POND_WATER] = new Boo.Lang.Hash
 		{
-			{ "Type", (object)InventoryItem.POND_WATER },
-			{ "Exp", (object)"「魚介類」を使用できる" },
-			{ "Cost", (object)50000 },
-			{ "Cat", (object)ItemCat.FEED }
+			{ "Type", InventoryItem.POND_WATER },
+			{ "Exp", "「魚介類」を使用できる" },
+			{ "Cost", 50000 },
+			{ "Cat", ItemCat.FEED }
 		};
-		item[8] = (Hashtable)new Boo.Lang.Hash
+		item[(int)InventoryItem.BUSH] = new Boo.Lang.Hash
 		{
-			{ "Type", (object)InventoryItem.BUSH },
-			{ "Exp", (object)"画面内の鳥の上限+1羽" },
-			{ "Cost", (object)1000 },
-			{ "Cat", (object)ItemCat.SCENERY }
+			{ "Type", InventoryItem.BUSH },
+			{ "Exp", "画面内の鳥の上限+1羽" },
+			{ "Cost", 1000 },
+			{ "Cat", ItemCat.SCENERY }
 		};
-		item[9] = (Hashtable)new Boo.Lang.Hash
+		item[(int)InventoryItem.ROCK] = new Boo.Lang.Hash
 		{
-			{ "Type", (object)InventoryItem.ROCK },
-			{ "Exp", (object)"画面内の鳥の上限+1羽" },
-			{ "Cost", (object)15000 },
-			{ "Cat", (object)ItemCat.SCENERY }
+			{ "Type", InventoryItem.ROCK },
+			{ "Exp", "画面内の鳥の上限+1羽" },
+			{ "Cost", 15000 },
+			{ "Cat", ItemCat.SCENERY }
 		};
-		item[6] = (Hashtable)new Boo.Lang.Hash
+		item[(int)InventoryItem.VAT] = new Boo.Lang.Hash
 		{
-			{ "Type", (object)InventoryItem.VAT },
-			{ "Exp", (object)"材料を3つまで調合できる" },
-			{ "Cost", (object)7000 },
-			{ "Cat", (object)ItemCat.ITEM }
+			{ "Type", InventoryItem.VAT },
+			{ "Exp", "材料を3つまで調合できる" },
+			{ "Cost", 7000 },
+			{ "Cat", ItemCat.ITEM }
 		};
-		item[7] = (Hashtable)new Boo.Lang.Hash
+		item[(int)InventoryItem.MICROPHONE] = new Boo.Lang.Hash
 		{
-			{ "Type", (object)InventoryItem.MICROPHONE },
-			{ "Exp", (object)"小鳥の好むエサが分かる" },
-			{ "Cost", (object)25000 },
-			{ "Cat", (object)ItemCat.ITEM }
+			{ "Type", InventoryItem.MICROPHONE },
+			{ "Exp", "小鳥の好むエサが分かる" },
+			{ "Cost", 25000 },
+			{ "Cat", ItemCat.ITEM }
 		};
 	}
 
@@ -234,20 +234,20 @@ public class ItemController : MonoBehaviour
 	/// </summary>
 	public virtual void setBush()
 	{
-		MeshFilter meshFilter = (MeshFilter)UnityEngine.Object.Instantiate((UnityEngine.Object)bushMesh);
+		MeshFilter meshFilter = (MeshFilter)UnityEngine.Object.Instantiate(bushMesh);
 		((MeshRenderer)meshFilter.gameObject.GetComponent(typeof(MeshRenderer))).enabled = false;
 		((MeshFilter)scenery.transform.GetComponent(typeof(MeshFilter))).mesh = meshFilter.mesh;
-		UnityEngine.Object.Destroy((UnityEngine.Object)meshFilter.gameObject);
+		UnityEngine.Object.Destroy(meshFilter.gameObject);
 		// Activates the extra perch target that comes with this scenery.
 		groundTarget9.SetActive(true);
 	}
 
 	public virtual void setRock()
 	{
-		MeshFilter meshFilter = (MeshFilter)UnityEngine.Object.Instantiate((UnityEngine.Object)rockMesh);
+		MeshFilter meshFilter = (MeshFilter)UnityEngine.Object.Instantiate(rockMesh);
 		((MeshRenderer)meshFilter.gameObject.GetComponent(typeof(MeshRenderer))).enabled = false;
 		((MeshFilter)scenery.transform.GetComponent(typeof(MeshFilter))).mesh = meshFilter.mesh;
-		UnityEngine.Object.Destroy((UnityEngine.Object)meshFilter.gameObject);
+		UnityEngine.Object.Destroy(meshFilter.gameObject);
 		branchTarget6.SetActive(true);
 		branchTarget7.SetActive(true);
 	}
