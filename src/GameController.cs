@@ -105,13 +105,11 @@ public class GameController : MonoBehaviour {
 		// The full bar width must be read before the bar is zeroed below, because later frames
 		// scale from it.
 		feedBarSize = feedBar.transform.localScale.x;
-		int cnt;
-		float g = 0f;
-		Vector3 f = feedBar.transform.localScale;
-		f.x = g;
-		feedBar.transform.localScale=f;
+		Vector3 scale = feedBar.transform.localScale;
+		scale.x = 0f;
+		feedBar.transform.localScale=scale;
 		currentFeed = new string[3];
-		for(cnt = 0;	cnt < currentFeed.Length;	cnt++)
+		for(int cnt = 0;	cnt < currentFeed.Length;	cnt++)
 			currentFeed[cnt] = PlayerPrefs.GetString("currentFeed_"+cnt);
 		
 		ti = (TrophyInventory)transform.GetComponent(typeof(TrophyInventory));
@@ -146,15 +144,13 @@ public class GameController : MonoBehaviour {
 
 			// Example: feedBarSize 200 and feed 50 give 100.1. The 0.1 keeps the bar from
 			// collapsing to zero width.
-			float s = (feedBarSize * (feed/100)+0.1f);
-			Vector3 o = feedBar.transform.localScale;
-			o.x = s;
-			feedBar.transform.localScale=o;
+			Vector3 scale = feedBar.transform.localScale;
+			scale.x = feedBarSize * (feed/100)+0.1f;
+			feedBar.transform.localScale=scale;
 		} else {
-			float m = 0.1f;
-			Vector3 l = feedBar.transform.localScale;
-			l.x = m;
-			feedBar.transform.localScale=l;
+			Vector3 scale = feedBar.transform.localScale;
+			scale.x = 0.1f;
+			feedBar.transform.localScale=scale;
 		}
 
 
@@ -214,10 +210,8 @@ public class GameController : MonoBehaviour {
 		
 		allDataTypes = (InventoryBird[]) System.Enum.GetValues (typeof (InventoryBird));
 		
-		InventoryBird type = new InventoryBird ();
-
 		for (int i=0; i < bi.birdInventory.Length-1; i++) {
-			type = (InventoryBird)allDataTypes.GetValue(i+1);
+			InventoryBird type = allDataTypes[i+1];
 			
 			string birdName = type+"";
 			string[] names = birdName.Split ('_');
@@ -229,14 +223,14 @@ public class GameController : MonoBehaviour {
 			preloadBirds[i]=bird;
 		}
 	}
-	public void countUpTotalBird(int c ,InventoryBird b){
+	public void countUpTotalBird(int count ,InventoryBird birdType){
 		// The cap is checked before adding, so the total can pass 99999 by the last increment.
 		if(totalBird < 99999){
-			totalBird+=c;
+			totalBird+=count;
 		}
-		bi.setBirdCount(b);
+		bi.setBirdCount(birdType);
 
-		trophyController.watchCountTrophy(totalBird, bi.getBirdCount(b));
+		trophyController.watchCountTrophy(totalBird, bi.getBirdCount(birdType));
 
 	}
 	public int getTotalBird(){
@@ -254,10 +248,10 @@ public class GameController : MonoBehaviour {
 	/// </summary>
 	public void setFeedCount(float f){
 		feed += f;
-		if(feed > (float)100){
-			feed = (float)100;
-		}else if(feed < (float)0){
-			feed = (float)0;
+		if(feed > 100f){
+			feed = 100f;
+		}else if(feed < 0f){
+			feed = 0f;
 		}
 	}
 
@@ -269,7 +263,7 @@ public class GameController : MonoBehaviour {
 		onFeedCountUp = true;
 		while(feed < max)
 		{
-			setFeedCount((float)1);
+			setFeedCount(1f);
 			yield return null;
 		}
 		onFeedCountUp = false;
@@ -287,12 +281,12 @@ public class GameController : MonoBehaviour {
 	/// Counts only slots that are neither null nor empty.
 	/// </summary>
 	public int getCurrentFeedLength(){
-		int i=0;
-		for (int j = 0; j<currentFeed.Length; j++)
-			if(currentFeed[j] != null && currentFeed[j] != string.Empty)
-				i++;
+		int count=0;
+		for (int i = 0; i<currentFeed.Length; i++)
+			if(currentFeed[i] != null && currentFeed[i] != string.Empty)
+				count++;
 		
-		return i;
+		return count;
 	}
 	/// <summary>
 	/// Subtracts without a lower bound, does not touch totalWP and plays no tween.

@@ -27,7 +27,7 @@ public class TutorialBirdController : BirdController {
 		controller = transform.GetComponent(typeof(CharacterController)) as CharacterController;
 		
 		status = transform.GetComponent("BirdStatus") as BirdStatus;
-		gameController = GameObject.Find("GameController") as GameObject;
+		gameController = GameObject.Find("GameController");
 		birdFactory = gameController.GetComponent(typeof(BirdFactory)) as BirdFactory;
 		viewController = gameController.GetComponent(typeof(ViewController)) as ViewController;
 		trophyController = gameController.GetComponent(typeof(TrophyController)) as TrophyController;
@@ -42,7 +42,7 @@ public class TutorialBirdController : BirdController {
 		
 		// The landing spot is looked up by the object name "gt4", so that object must exist in the
 		// scene.
-		groundTarget = GameObject.Find("gt4") as GameObject;
+		groundTarget = GameObject.Find("gt4");
 		
 		
 		targetPos = groundTarget.transform.position;
@@ -120,16 +120,12 @@ public class TutorialBirdController : BirdController {
 
 		// Only the x and z parts of the rotation are reset so the bird stands upright and keeps
 		// its heading.
-		float rotX = Quaternion.identity.x;
-		
 		Quaternion quatX = controller.transform.localRotation;
-		quatX.x = rotX;
+		quatX.x = Quaternion.identity.x;
 		controller.transform.localRotation = quatX;
 		
-		float rotZ = Quaternion.identity.z;
-		
 		Quaternion quatZ = controller.transform.localRotation;
-		quatZ.z = rotZ;
+		quatZ.z = Quaternion.identity.z;
 		controller.transform.localRotation = quatZ;
 		
 		animation.CrossFade("Idle");
@@ -223,7 +219,7 @@ public class TutorialBirdController : BirdController {
 				// name label and shadow.
 				birdFactory.setBirdsList(gameObject);
 				Destroy(gameObject);
-				Destroy(viewController.nameLabels[0] as GameObject);
+				Destroy(viewController.nameLabels[0]);
 				Destroy(dropShadow);
 				
 			}

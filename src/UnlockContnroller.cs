@@ -54,7 +54,7 @@ public class UnlockContnroller : MonoBehaviour
 	public virtual void birdUnlockCheck()
 	{
 		// Read but not used by any check below.
-		int num = gameController.getTotalWatchPoint();
+		int totalWatchPoint = gameController.getTotalWatchPoint();
 		if (bi.getBirdValue(InventoryBird.Sturnus_cineraceus_M) > 0 || bi.getBirdValue(InventoryBird.Sturnus_cineraceus_F) > 0)
 		{
 			ti.trophyAwake(InventoryTrophy.Sturnus_cineraceus);
