@@ -58,8 +58,8 @@ public class BirdController : MonoBehaviour
     	onpuParticle = (ParticleSystem)onpu.GetComponent(typeof(ParticleSystem));		                        
         onpu = null;
         
-    	controller = (CharacterController)transform.transform.GetComponent(typeof(CharacterController));       		
-        status     = (BirdStatus)transform.transform.GetComponent("BirdStatus");   
+    	controller = (CharacterController)transform.GetComponent(typeof(CharacterController));       		
+        status     = (BirdStatus)transform.GetComponent("BirdStatus");   
 
 		gameController = GameObject.Find("GameController");
 		birdFactory    = (BirdFactory)gameController.GetComponent(typeof(BirdFactory));
@@ -199,15 +199,13 @@ public class BirdController : MonoBehaviour
 
    		// Clears any pitch and roll left from flying so the bird stands upright. Only the
    		// quaternion's x and z are zeroed and it is not normalised again.
-   		float  newRotationX = Quaternion.identity.x;
  		Quaternion newRotation    = controller.transform.localRotation;
- 		newRotation.x = newRotationX;
+ 		newRotation.x = Quaternion.identity.x;
  		controller.transform.localRotation = newRotation; 
  		
-   		float newRotationZ = Quaternion.identity.z;
- 		Quaternion newRotation2    = controller.transform.localRotation;
- 		newRotation2.z = newRotationZ;
- 		controller.transform.localRotation = newRotation2; 
+ 		newRotation    = controller.transform.localRotation;
+ 		newRotation.z = Quaternion.identity.z;
+ 		controller.transform.localRotation = newRotation; 
        			
         animation.CrossFade("Idle");                     
         actionStatus = "Idle";

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityScript.Lang;
 using System.Collections;
-using Boo.Lang.Runtime;
+
 
 [System.Serializable]
 public class BirdFactory : MonoBehaviour
@@ -113,9 +113,9 @@ public class BirdFactory : MonoBehaviour
     {
         return maxBirdCount;
     }
-    public  void setBranchReservation(int branch, bool @bool)
+    public  void setBranchReservation(int branch, bool reserved)
     {
-        branchReservation[branch] = @bool;
+        branchReservation[branch] = reserved;
     }
     /// <summary>
     /// Picks a random free branch spot and marks it taken. Retries on a clash, skipping currentNum
@@ -137,15 +137,15 @@ public class BirdFactory : MonoBehaviour
         }
 
         branchReservation[num] = true;
-        Hashtable temp = new Boo.Lang.Hash();
-        temp.Add("num", num);
-        temp.Add("target", branchTarget[num]);
-        temp.Add("branch", true);
-        return temp;
+        Hashtable reservation = new Boo.Lang.Hash();
+        reservation.Add("num", num);
+        reservation.Add("target", branchTarget[num]);
+        reservation.Add("branch", true);
+        return reservation;
     }
-    public  void setGroundReservation(int ground, bool @bool)
+    public  void setGroundReservation(int ground, bool reserved)
     {
-        groundReservation[ground] = @bool;
+        groundReservation[ground] = reserved;
 
     }
     /// <summary>
@@ -169,16 +169,16 @@ public class BirdFactory : MonoBehaviour
         }
 
         groundReservation[num] = true;
-        Hashtable temp = new Boo.Lang.Hash();
-        temp.Add("num", num);
-        temp.Add("target", groundTarget[num]);
-        temp.Add("branch", false);
-        return temp;
+        Hashtable reservation = new Boo.Lang.Hash();
+        reservation.Add("num", num);
+        reservation.Add("target", groundTarget[num]);
+        reservation.Add("branch", false);
+        return reservation;
 
     }
-    public  void setTrunkReservation(int trunk, bool @bool)
+    public  void setTrunkReservation(int trunk, bool reserved)
     {
-        trunkReservation[trunk] = @bool;
+        trunkReservation[trunk] = reserved;
     }
     public  bool getTrunkReservation(int num)
     {
@@ -193,13 +193,13 @@ public class BirdFactory : MonoBehaviour
         if (viewController.getViewState() == "AutoWatch") return; //観察中は出ない
 
         int overFlow = 0;
-        InventoryBird birdType = new InventoryBird();
+        InventoryBird birdType = InventoryBird.DEBUG_ACTION;
 
         UnityScript.Lang.Array arrBirds = new UnityScript.Lang.Array();
         UnityScript.Lang.Array arrBirdsPreloads = new UnityScript.Lang.Array();
         // Indices 1..68 of the inventory; index 0 is never offered. preloadBirds is offset by one,
         // so preloadBirds[i - 1] belongs to species i.
-        for (int i = 1; i < 69; i++)
+        for (int i = 1; i < (int)InventoryBird.COUNT_NUM_BIRDS; i++)
         {
             if (birdList[i] > 0)
             {
@@ -305,15 +305,15 @@ public class BirdFactory : MonoBehaviour
 
         // Picks one of the first two spawn points, so spawnPoint needs at least two entries.
         int screenNum = Random.Range(0, 2);
-        GameObject _bird = (GameObject)GameObject.Instantiate(preBird, spawnPoint[screenNum].transform.position, Quaternion.identity);
-        _bird.layer = 10;
-        _bird.tag = "Bird";
-        _bird.transform.parent = birdsFolder.transform;
+        GameObject bird = (GameObject)GameObject.Instantiate(preBird, spawnPoint[screenNum].transform.position, Quaternion.identity);
+        bird.layer = 10;
+        bird.tag = "Bird";
+        bird.transform.parent = birdsFolder.transform;
         // The first empty slot: a bird taken off the list may have left a gap below birdCount.
-        for (int i = 0; i < birds.Length; i++) if (birds[i] == null) { birds[i] = _bird; break; }
+        for (int i = 0; i < birds.Length; i++) if (birds[i] == null) { birds[i] = bird; break; }
         birdCount++;
 		
-        BirdStatus birdStates = (BirdStatus)_bird.GetComponent(typeof(BirdStatus));
+        BirdStatus birdStates = (BirdStatus)bird.GetComponent(typeof(BirdStatus));
         birdStates.setSpawnPoint(spawnPoint[screenNum].transform.position);
 
         //発見済みの鳥種数を増やす
@@ -328,7 +328,7 @@ public class BirdFactory : MonoBehaviour
 
         // The name's suffix is the running index, not the slot; getSpawnRate splits names on '_'
         // to recognise species.
-        _bird.name = preBird.name  + "_" + birdIndex.ToString();
+        bird.name = preBird.name  + "_" + birdIndex.ToString();
 		
 
 		birdStates.setBirdIndex(birdIndex);
@@ -345,7 +345,7 @@ public class BirdFactory : MonoBehaviour
         birds = list;
 
         ViewController vController = (ViewController)gameObject.GetComponent(typeof(ViewController));
-        vController.BirdNameListUpdate(birds, _bird);
+        vController.BirdNameListUpdate(birds, bird);
 
         UnlockContnroller uController = (UnlockContnroller)gameObject.GetComponent(typeof(UnlockContnroller));
         uController.birdUnlockCheck();

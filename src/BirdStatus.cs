@@ -50,13 +50,13 @@ public class BirdStatus : MonoBehaviour
 
         // Only objects tagged "Bird" get a BirdController; any other copy has one removed, so
         // preloaded templates stay inert.
-        if (gameObject.tag == "Bird" && (! (bool)gameObject.GetComponent(typeof(BirdController))))
+        if (gameObject.tag == "Bird" && !gameObject.GetComponent(typeof(BirdController)))
         {
-            transform.gameObject.AddComponent(typeof(BirdController));
+            gameObject.AddComponent(typeof(BirdController));
         }
-        else if (gameObject.tag != "Bird" && (bool)gameObject.GetComponent(typeof(BirdController)))
+        else if (gameObject.tag != "Bird" && gameObject.GetComponent(typeof(BirdController)))
         {
-            GameObject.Destroy((BirdController)gameObject.GetComponent(typeof(BirdController)));
+            GameObject.Destroy(gameObject.GetComponent(typeof(BirdController)));
         }
 
         // SexTypes.C means either sex, chosen at random with even odds on start.
@@ -88,10 +88,9 @@ public class BirdStatus : MonoBehaviour
                     exc.transform.position = mPos;
 
 
-                    float temp = exc.transform.localPosition.y + 50;
-                    Vector3 tempPos = exc.transform.localPosition;
-                    tempPos.y = temp;
-                    exc.transform.localPosition = tempPos;
+                    Vector3 localPos = exc.transform.localPosition;
+                    localPos.y += 50;
+                    exc.transform.localPosition = localPos;
 
                 }
             }
@@ -100,10 +99,9 @@ public class BirdStatus : MonoBehaviour
                 ubm.transform.position = mPos;
 
 
-                float temp = ubm.transform.localPosition.y + 50;
-                Vector3 tempPos = ubm.transform.localPosition;
-                tempPos.y = temp;
-                ubm.transform.localPosition = tempPos;
+                Vector3 localPos = ubm.transform.localPosition;
+                localPos.y += 50;
+                ubm.transform.localPosition = localPos;
 
             }
         }
@@ -191,7 +189,7 @@ public class BirdStatus : MonoBehaviour
 
 		for (int i = 0;  i < feeds.Length; i++)
 		{
-            feedString[i] = feeds.GetValue(i).ToString();
+            feedString[i] = feeds[i].ToString();
 		}
 		return feedString;
 	}
@@ -210,8 +208,8 @@ public class BirdStatus : MonoBehaviour
         int sameC = 0;
         // Species key is the first two '_' parts of the object's string, so names must contain at
         // least one '_'.
-        string[] tmp1 = gameObject.ToString().Split('_');
-        string thisBirdName = tmp1[0] + " " + tmp1[1];
+        string[] thisNameParts = gameObject.ToString().Split('_');
+        string thisBirdName = thisNameParts[0] + " " + thisNameParts[1];
         for (int i = 0; i < birds.Length; i++)
         {
             if (birds[i] == null)
@@ -219,8 +217,8 @@ public class BirdStatus : MonoBehaviour
 
                 continue;
             }
-            string[] tmp2 = birds[i].ToString().Split('_');
-            string thatBirdName = tmp2[0] + " " + tmp2[1];
+            string[] thatNameParts = birds[i].ToString().Split('_');
+            string thatBirdName = thatNameParts[0] + " " + thatNameParts[1];
             if (thatBirdName == thisBirdName)
             {
                 sameC++;
@@ -235,8 +233,8 @@ public class BirdStatus : MonoBehaviour
                 string thatBirdType = ((BirdStatus)birds[i].GetComponent(typeof(BirdStatus))).birdType.ToString();
                 for (int j = 0; j < bonusBirds.Length; j++)
                 {
-                    string temp1 = bonusBirds.GetValue(j).ToString();
-                    if (thatBirdType == temp1) rate *= 1.20f;
+                    string bonusBirdType = bonusBirds[j].ToString();
+                    if (thatBirdType == bonusBirdType) rate *= 1.20f;
                 }
             }
         }

@@ -67,9 +67,9 @@ public class __BirdController : MonoBehaviour
 		Vector3 position = dropShadow.transform.position;
 		position.x = transform.position.x;
 		dropShadow.transform.position = position;
-		Vector3 position2 = dropShadow.transform.position;
-		position2.z = transform.position.z;
-		dropShadow.transform.position = position2;
+		position = dropShadow.transform.position;
+		position.z = transform.position.z;
+		dropShadow.transform.position = position;
 		// Forward speed is reset each frame to 0.5 along the bird's facing, so the gravity
 		// subtracted below never builds up: the vertical drop stays at gravity * deltaTime per
 		// frame, e.g. 20 * 0.02 = 0.4.
