@@ -38,9 +38,8 @@ public class Accipiter_gularis : BirdController {
     // override - 새 각자 개성 담당
     public override void extInit() {
     		// 위치 고정	
-		float heightTemp = 6;
 		Vector3 pos = transform.position;
-		pos.y = heightTemp;
+		pos.y = 6;
 		transform.position = pos;
 		
 		// This is the fixed glide target for the entry flight.
@@ -201,13 +200,12 @@ public class Accipiter_gularis : BirdController {
 	    			
 	    			// The prey gets a trigger sphere only if it has none; its centre at 0.75 and
 	    			// radius 0.7 cover the body so OnCustomTrigger fires on contact.
-	    			if(!(SphereCollider)preyTarget.GetComponent(typeof(SphereCollider))) {
+	    			if(!preyTarget.GetComponent(typeof(SphereCollider))) {
 	    				// 새 잡는 액션체 생성
 						SphereCollider sc = (SphereCollider)preyTarget.AddComponent(typeof(SphereCollider));
 						sc.isTrigger = true;
-						float heightTemp = 0.75f;
 						Vector3 scCenter = sc.center;
-						scCenter.y = heightTemp;
+						scCenter.y = 0.75f;
 						sc.center = scCenter;
 						sc.radius = 0.7f;
 					}
@@ -228,8 +226,7 @@ public class Accipiter_gularis : BirdController {
             
             gravity = 0;
             
-            float dist = 0f;
-            
+
             yield return StartCoroutine(Dive());
             // 도착지에 도착하면 회전
             yield return new
@@ -340,13 +337,12 @@ public class Accipiter_gularis : BirdController {
     public override IEnumerator Landing() {
     		// A hawk that lands on the ground gets its own catch sphere when it has none, with the
     		// same size as the one put on the prey.
-    		if(!(SphereCollider)gameObject.GetComponent(typeof(SphereCollider))) { // 땅에 내려오면 새 잡는 액션체 생성
+    		if(!gameObject.GetComponent(typeof(SphereCollider))) { // 땅에 내려오면 새 잡는 액션체 생성
 				if(standPos == "Ground") {
 					SphereCollider sc = (SphereCollider)gameObject.AddComponent(typeof(SphereCollider));
 					sc.isTrigger = true;
-					float heightTemp = 0.75f;
 					Vector3 scCenter = sc.center;
-					scCenter.y = heightTemp;
+					scCenter.y = 0.75f;
 					sc.center = scCenter;
 					sc.radius = 0.7f;
 				}

@@ -14,13 +14,13 @@ public class Eurystomus_orientalis : BirdController
 
 	// Use this for initialization
 	public override void Start(){
-		GameObject obj;
+		GameObject particleObj;
 		
 		//音符生成
-		obj = Instantiate (Resources.Load ("Particle/OnpuPrefab3"),transform.position+new Vector3 (0,0.9f,0.8f),Quaternion.Euler(270,0,0))as GameObject;
-		obj.transform.parent = transform;
-		saezuriParticle = obj.GetComponent (typeof(ParticleSystem))as ParticleSystem;
-		obj = null;
+		particleObj = Instantiate (Resources.Load ("Particle/OnpuPrefab3"),transform.position+new Vector3 (0,0.9f,0.8f),Quaternion.Euler(270,0,0))as GameObject;
+		particleObj.transform.parent = transform;
+		saezuriParticle = particleObj.GetComponent (typeof(ParticleSystem))as ParticleSystem;
+		particleObj = null;
 
 		//ペックエフェクト生成
 		GameObject Peck = (GameObject)Instantiate (Resources.Load("Particle/PeckPrefab"),transform.position+new Vector3(0,0.8f,0.8f),Quaternion.Euler(270,0,0));
@@ -84,9 +84,9 @@ public class Eurystomus_orientalis : BirdController
 			yield break;	
 		}
 		ii = (ItemInventory)gameController.GetComponent (typeof(ItemInventory));
-		// With one or fewer of item slot 8 in stock, the bird only plays a short eat animation and
+		// Until the bush is bought (stage 2), the bird only plays a short eat animation and
 		// no butterfly is spawned.
-		if(ii.itemInventory[8] <= 1){
+		if(ii.itemInventory[(int)InventoryItem.BUSH] <= 1){
 			actionStatus = "Eat";
 			moveDir = Vector3.zero;
 			animation.wrapMode = WrapMode.Once;

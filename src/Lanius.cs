@@ -163,7 +163,7 @@ public class Lanius : BirdController
 
 		// Dive adds a Rigidbody on every run, so it is removed here to leave none behind for the
 		// next hunt.
-		Destroy(transform.gameObject.transform.GetComponent(typeof(Rigidbody)));
+		Destroy(transform.GetComponent(typeof(Rigidbody)));
 	}
 	
 

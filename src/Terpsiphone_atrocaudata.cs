@@ -28,19 +28,19 @@ public class Terpsiphone_atrocaudata : BirdController {
 	/// </summary>
 	public override void Start() {
         // パーティクルロード
-        GameObject temp = (GameObject)Instantiate(Resources.Load("Particle/ThreeLightsPrefab", typeof(GameObject)),
+        GameObject particleObj = (GameObject)Instantiate(Resources.Load("Particle/ThreeLightsPrefab", typeof(GameObject)),
             transform.position + new Vector3(0,0.9f,0.8f), Quaternion.Euler(270, 0, 0));
         // Parenting keeps the sparkle effect at the head offset as the bird moves and removes it
         // with the bird.
-        temp.transform.parent = this.transform;
-        saezuriParticle = (ParticleSystem)temp.GetComponent(typeof(ParticleSystem));
+        particleObj.transform.parent = this.transform;
+        saezuriParticle = (ParticleSystem)particleObj.GetComponent(typeof(ParticleSystem));
 
         // パーティクルロード
-        temp = (GameObject)Instantiate(Resources.Load("Particle/PeckPrefab", typeof(GameObject)),
+        particleObj = (GameObject)Instantiate(Resources.Load("Particle/PeckPrefab", typeof(GameObject)),
             transform.position + new Vector3(0, 0.8f, 0.8f), Quaternion.Euler(270, 0, 0));
-        temp.transform.parent = this.transform;
-        peckParticle = (ParticleSystem)temp.GetComponent(typeof(ParticleSystem));
-        temp = null;
+        particleObj.transform.parent = this.transform;
+        peckParticle = (ParticleSystem)particleObj.GetComponent(typeof(ParticleSystem));
+        particleObj = null;
 
         // The particles are loaded first so they exist before init and any tweet routine can call
         // Play on them.
@@ -126,7 +126,7 @@ public class Terpsiphone_atrocaudata : BirdController {
         // 現在のインベントリを取得
         ii = (ItemInventory)gameController.GetComponent(typeof(ItemInventory));
         // 虫を既に捕らえている場合
-        if (ii.itemInventory[8] <= 1) {
+        if (ii.itemInventory[(int)InventoryItem.BUSH] <= 1) {
             // Eatアクション開始
             actionStatus = "Eat";
             moveDir = Vector3.zero;
@@ -150,7 +150,7 @@ public class Terpsiphone_atrocaudata : BirdController {
         Vector3 butterflyTarget = hoveringPos;
         // The butterfly aims 0.8 above the hover point, so the bird and its prey meet near the
         // same height.
-        butterflyTarget.y = butterflyTarget.y + 0.8f; ;
+        butterflyTarget.y = butterflyTarget.y + 0.8f;
         
         // 虫を発射
         float rndU;
@@ -308,11 +308,11 @@ public class Terpsiphone_atrocaudata : BirdController {
 	/// <param name="direction"></param>
 	/// <returns></returns>
 	public override Quaternion getLookDirection(Quaternion q, Vector3 axis, Vector3 direction) {
-        Vector3 left = q * axis;
-        Vector3 dir2 = Vector3.Cross(left, direction);
-        float ang2 = Vector3.Angle(left, direction);
+        Vector3 rotatedAxis = q * axis;
+        Vector3 cross = Vector3.Cross(rotatedAxis, direction);
+        float angle = Vector3.Angle(rotatedAxis, direction);
         // This rotates q so that q*axis points along direction, turning about their cross product
         // by the angle between them.
-        return Quaternion.AngleAxis(ang2, dir2) * q;
+        return Quaternion.AngleAxis(angle, cross) * q;
 	}
 }
