@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using RootSystem = Boo.Lang.Runtime.RuntimeServices;
 
 [Serializable]
 public class Turdus_chrysolaus : BirdController
@@ -16,15 +15,14 @@ public class Turdus_chrysolaus : BirdController
     {
         // The note particle is spawned slightly above and in front of the bird, rotated to emit
         // upward, and parented so it follows the bird.
-        object obj = Instantiate(Resources.Load("Particle/OnpuPrefab3"), transform.position + new Vector3(0f, 0.9f, 0.8f), Quaternion.Euler(270f, 0f, 0f));
-        GameObject gameObject = (GameObject)(obj);
-        gameObject.transform.parent = transform;
-        saezuriParticle = (ParticleSystem)gameObject.GetComponent(typeof(ParticleSystem));
-        gameObject = null;
+        GameObject particleObj = (GameObject)Instantiate(Resources.Load("Particle/OnpuPrefab3"), transform.position + new Vector3(0f, 0.9f, 0.8f), Quaternion.Euler(270f, 0f, 0f));
+        particleObj.transform.parent = transform;
+        saezuriParticle = (ParticleSystem)particleObj.GetComponent(typeof(ParticleSystem));
+        particleObj = null;
         StartCoroutine_Auto(init());
     }
 
-    public override System.Collections.IEnumerator Tweet()
+    public override IEnumerator Tweet()
     {
         moveDir = Vector3.zero;
         float actRnd = UnityEngine.Random.Range(0f, 1f);
@@ -64,15 +62,15 @@ public class Turdus_chrysolaus : BirdController
     {
         animation.wrapMode = WrapMode.Once;
         saezuriParticle.Play();
-        float num = 0f;
+        float cnt = 0f;
         // Play is called every frame for one second; with WrapMode.Once the clip is not restarted
         // while it is already playing.
         do
         {
-            num += Time.deltaTime;
+            cnt += Time.deltaTime;
             animation.Play("SpecialAction");
             yield return null;
-        } while (!(num >= 1f));
+        } while (!(cnt >= 1f));
         saezuriParticle.Stop();
         yield return null;
     }

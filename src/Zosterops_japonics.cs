@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using RootSystem = Boo.Lang.Runtime.RuntimeServices;
 
 [Serializable]
 public class Zosterops_japonics : BirdController
@@ -21,7 +19,7 @@ public class Zosterops_japonics : BirdController
     {
         // birdFolder is the parent holding every bird, so searchBuddy scans all siblings,
         // including this bird.
-        birdFolder = ((Component)transform.parent).gameObject;
+        birdFolder = transform.parent.gameObject;
         StartCoroutine_Auto(init());
     }
 
@@ -32,40 +30,40 @@ public class Zosterops_japonics : BirdController
         {
             standPos = "Branch";
             // pos keeps its previous value when the branch name is outside bt0 to bt7.
-            string text = hitTarget.name;
-            if (text == "bt0")
+            string branchName = hitTarget.name;
+            if (branchName == "bt0")
             {
                 pos = 0;
             }
-            else if (text == "bt1")
+            else if (branchName == "bt1")
             {
                 pos = 1;
             }
-            else if (text == "bt2")
+            else if (branchName == "bt2")
             {
                 pos = 2;
             }
-            else if (text == "bt3")
+            else if (branchName == "bt3")
             {
                 pos = 3;
             }
-            else if (text == "bt4")
+            else if (branchName == "bt4")
             {
                 pos = 4;
             }
-            else if (text == "bt5")
+            else if (branchName == "bt5")
             {
                 pos = 5;
             }
-            else if (text == "bt6")
+            else if (branchName == "bt6")
             {
                 pos = 6;
             }
-            else if (text == "bt7")
+            else if (branchName == "bt7")
             {
                 pos = 7;
             }
-            print(RootSystem.op_Addition(RootSystem.op_Addition(pos, "/"), (other.transform.parent).tag));
+            print(pos + "/" + (other.transform.parent).tag);
             // Branches whose parent is tagged Rock never start a buddy search.
             if ((other.transform.parent).tag != "Rock")
                 StartCoroutine_Auto(searchBuddy());
@@ -82,10 +80,10 @@ public class Zosterops_japonics : BirdController
     public override IEnumerator searchBuddy()
     {
         #region search
-        BirdController[] componentsInChildren = ((Component)birdFolder.transform).GetComponentsInChildren<BirdController>();
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        BirdController[] birds = birdFolder.transform.GetComponentsInChildren<BirdController>();
+        for (int i = 0; i < birds.Length; i++)
         {
-            BirdStatus birdStatus = (BirdStatus)((Component)componentsInChildren[i]).gameObject.GetComponent(typeof(BirdStatus));
+            BirdStatus birdStatus = (BirdStatus)birds[i].gameObject.GetComponent(typeof(BirdStatus));
             // Only birds whose BirdStatus names this species count; this bird itself also passes
             // and is compared to its own branch.
             if ((birdStatus.sciName != "Zosterops japonicus"))
@@ -94,13 +92,13 @@ public class Zosterops_japonics : BirdController
             }
             else
             {
-                string hitTarget = componentsInChildren[i].getHitTarget();
-                print(RootSystem.op_Addition(RootSystem.op_Addition(RootSystem.op_Addition(RootSystem.op_Addition(this.hitTarget.name, "/"), hitTarget), "/"), pos));
+                string buddyTarget = birds[i].getHitTarget();
+                print(hitTarget.name + "/" + buddyTarget + "/" + pos);
                 // Branches pair up by index: 0 and 2 look only right, 1 and 5 only left, others
                 // both ways. For pos 3 the buddy must be on bt4 or bt2.
                 if (pos == 0 || pos == 2)
                 {
-                    if (hitTarget == RootSystem.op_Addition("bt", pos + 1))
+                    if (buddyTarget == "bt" + (pos + 1))
                     {
                         yield return StartCoroutine_Auto(MoveSide(1));
                         // The search stops at the first matching neighbour, so at most one
@@ -110,7 +108,7 @@ public class Zosterops_japonics : BirdController
                 }
                 else if (pos == 1 || pos == 5)
                 {
-                    if (hitTarget == RootSystem.op_Addition("bt", pos - 1))
+                    if (buddyTarget == "bt" + (pos - 1))
                     {
                         yield return StartCoroutine_Auto(MoveSide(-1));
                         break;
@@ -118,14 +116,14 @@ public class Zosterops_japonics : BirdController
                 }
                 else
                 {
-                    if (hitTarget == RootSystem.op_Addition("bt", pos + 1))
+                    if (buddyTarget == "bt" + (pos + 1))
                     {
                         yield return StartCoroutine_Auto(MoveSide(1));
                         break;
                     }
                     else
                     {
-                        if (hitTarget == RootSystem.op_Addition("bt", pos - 1))
+                        if (buddyTarget == "bt" + (pos - 1))
                         {
                             yield return StartCoroutine_Auto(MoveSide(-1));
                             break;
@@ -147,17 +145,15 @@ public class Zosterops_japonics : BirdController
     public override IEnumerator TurnFront()
     {
         moveDir = Vector3.zero;
-        int turnAngle;
         // Targets higher than 4.2 turn 245 degrees instead of 180.
-        turnAngle = !(targetPos.y <= 4.2f) ? 245 : 180;
+        int turnAngle = !(targetPos.y <= 4.2f) ? 245 : 180;
         // Quaternion x, y, z are raw components, not Euler angles, so they are added to degree
         // values here.
-        Quaternion rotation = Quaternion.Euler(transform.localRotation.x, ((float)turnAngle + transform.rotation.y), transform.localRotation.z);
+        Quaternion rotation = Quaternion.Euler(transform.localRotation.x, (turnAngle + transform.rotation.y), transform.localRotation.z);
         animation.wrapMode = WrapMode.Loop;
         animation.CrossFade(turnAnim);
         float fadeTime = (animation[turnAnim].length - 0.1f);
-        float cnt;
-        cnt = 0f;
+        float cnt = 0f;
         while (cnt < 1f)
         {
             // Crossfade to Idle begins once elapsed time passes the turn clip length minus 0.1

@@ -1,4 +1,4 @@
-// Stand-in for the Boo and UnityScript runtime libraries (Boo.Lang, Boo.Lang.Runtime, UnityScript.Lang)
+// Stand-in for the Boo and UnityScript runtime libraries (Boo.Lang, UnityScript.Lang)
 // that Unity's compiler ships: only the types the scripts use, written for this project.
 using System;
 using System.Collections;
@@ -14,16 +14,6 @@ namespace Boo.Lang
 	public interface ICallable
 	{
 		object Call(object[] args);
-	}
-}
-
-namespace Boo.Lang.Runtime
-{
-	public static class RuntimeServices
-	{
-		public static string op_Addition(string lhs, string rhs) { return lhs + rhs; }
-		public static string op_Addition(string lhs, object rhs) { return lhs + rhs; }
-		public static string op_Addition(object lhs, string rhs) { return lhs + rhs; }
 	}
 }
 
