@@ -562,7 +562,7 @@ public class ViewController : MonoBehaviour {
 		ArrayList arrPre = new ArrayList();
 		// Only birds with a nonzero inventory state can be drawn. preloadBirds is offset by one
 		// from the inventory index.
-		for(int unlock = 1; unlock < 69; unlock ++){
+		for(int unlock = 1; unlock < (int)InventoryBird.COUNT_NUM_BIRDS; unlock ++){
 			if(birds[unlock]>0){
 				arrPre.Add(preloadBirds[unlock-1]);
 			}
