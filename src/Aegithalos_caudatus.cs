@@ -13,10 +13,10 @@ public class Aegithalos_caudatus : BirdController {
 		// Feeders are sorted highest first, so index 0 is the upper feeder and index 1 the lower
 		// one; at least two tagged objects must exist or the lookups in Eat throw.
 		eatTarget = System.Linq.Enumerable.ToArray (GameObject.FindGameObjectsWithTag ("EatTarget").Select (go => go.gameObject).OrderByDescending(t => t.transform.position.y));
-		GameObject g = (GameObject)Instantiate (Resources.Load("Particle/PeckPrefab"), transform.position + new Vector3(0, 0.8f, 0.8f), Quaternion.Euler (270, 0, 0));
-		g.transform.parent = transform;
-		peckParticle = (ParticleSystem)g.GetComponent (typeof(ParticleSystem));
-		g = null;
+		GameObject particleObj = (GameObject)Instantiate (Resources.Load("Particle/PeckPrefab"), transform.position + new Vector3(0, 0.8f, 0.8f), Quaternion.Euler (270, 0, 0));
+		particleObj.transform.parent = transform;
+		peckParticle = (ParticleSystem)particleObj.GetComponent (typeof(ParticleSystem));
+		particleObj = null;
 		StartCoroutine (init ());
 	}
 	public override void Glide(){
@@ -51,7 +51,7 @@ public class Aegithalos_caudatus : BirdController {
 		gravity = 0;
 		moveDir = transform.TransformDirection (Vector3.forward * 4);
 
-		float dist = new float ();
+		float dist = 0f;
 		while( isFlying ){
 			dist = Vector3.Distance (hoveringPos, transform.position);
 			if( dist <= 1.2f ){
@@ -78,7 +78,7 @@ public class Aegithalos_caudatus : BirdController {
 	}
 	public override IEnumerator Hovering(){
 		int cnt = 0;
-		float dist = new float ();
+		float dist = 0f;
 		bool forward = true;
 		// Each pass is one peck: close in to within 0.2 of the feeder, back off, pause; three
 		// passes in all.
@@ -125,7 +125,7 @@ public class Aegithalos_caudatus : BirdController {
 		// while.
 		trophyController.Aegithalos_caudatus( true );
 		bool isBack = false;
-		float dist = new float(); 
+		float dist = 0f; 
 		
 		controller.transform.LookAt (targetPos);
 		moveDir = transform.TransformDirection (Vector3.forward * 4);

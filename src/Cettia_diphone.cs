@@ -10,11 +10,11 @@ public class Cettia_diphone : BirdController{
 	public override void Start(){
 		// The note particle is placed 0.9 up and 0.8 along world z, rotated 270° on x, then
 		// parented so it follows the bird.
-		GameObject endObj = (GameObject)Instantiate(Resources.Load("Particle/UmePrefab"), transform.position + new Vector3(0, 0.9f, 0.8f), Quaternion.Euler(270, 0, 0));
-		endObj.transform.parent = transform;
-		saezuriParticle = (ParticleSystem)endObj.GetComponent(typeof(ParticleSystem));
+		GameObject particleObj = (GameObject)Instantiate(Resources.Load("Particle/UmePrefab"), transform.position + new Vector3(0, 0.9f, 0.8f), Quaternion.Euler(270, 0, 0));
+		particleObj.transform.parent = transform;
+		saezuriParticle = (ParticleSystem)particleObj.GetComponent(typeof(ParticleSystem));
 
-		endObj = null;
+		particleObj = null;
 		StartCoroutine(init());
     }		
 

@@ -69,7 +69,7 @@ public class Dendrocopos_kizuki : BirdController{
 		gravity = 0;
 		moveDir = transform.TransformDirection (Vector3.forward * 4);
 
-		float dist = new float ();
+		float dist = 0f;
 		
 		while (isFlying) {
 			dist = Vector3.Distance (hoveringPos, transform.position);
@@ -121,7 +121,7 @@ public class Dendrocopos_kizuki : BirdController{
 		animation.wrapMode = WrapMode.Loop;
 		animation.Play ("Flap");
 		bool isBack = false;
-		float dist = new float ();
+		float dist = 0f;
 		controller.transform.LookAt (targetPos);
 		moveDir = transform.TransformDirection (Vector3.forward * 4);
 		while (!isBack) {

@@ -21,14 +21,14 @@ public class Dendrocopos_major : BirdController {
 		// trunk number picks from this order.
 		target = GameObject.FindGameObjectsWithTag("TrunkTarget").Select(g => g.gameObject).OrderByDescending(t => t.transform.position.y).ToArray();
 
-		GameObject go = Instantiate(Resources.Load("Particle/DrummingPrefab"), 
+		GameObject particleObj = Instantiate(Resources.Load("Particle/DrummingPrefab"), 
 		                            transform.position + new Vector3(0, 1f, 0.2f),
 		                            Quaternion.Euler(270, 0, 0)) as GameObject;
 		// Parenting keeps the drumming effect at its offset above the bird as it moves.
-		go.transform.parent = transform;
-		drummingParticle = go.GetComponent (typeof (ParticleSystem)) as ParticleSystem;
+		particleObj.transform.parent = transform;
+		drummingParticle = particleObj.GetComponent (typeof (ParticleSystem)) as ParticleSystem;
 
-		go = null;
+		particleObj = null;
 
 		StartCoroutine(init());
 	}
@@ -216,11 +216,11 @@ public class Dendrocopos_major : BirdController {
 
 	public override Quaternion getLookDirection(Quaternion q, Vector3 axis ,Vector3 direction){
 		// 現在の回転をベクトルに適用
-		Vector3 ct =  q * axis;
+		Vector3 rotatedAxis =  q * axis;
 		// 外積ベクトルを計算し回転軸を求める
-		Vector3 c = Vector3.Cross(ct , direction);
+		Vector3 cross = Vector3.Cross(rotatedAxis , direction);
 		// 内積ベクトルの角度を求める
-		float a = Vector3.Angle(ct , direction);
-		return Quaternion.AngleAxis(a ,c) * q;
+		float angle = Vector3.Angle(rotatedAxis , direction);
+		return Quaternion.AngleAxis(angle ,cross) * q;
 	}
 }

@@ -10,13 +10,13 @@ public class Emberiza : BirdController {
 	
 	//初期化
 	public override void Start () {
-		GameObject go = Instantiate(Resources.Load("Particle/SaezuriPrefab"), 
+		GameObject particleObj = Instantiate(Resources.Load("Particle/SaezuriPrefab"), 
 		                            transform.position + new Vector3(0, 1.2f, 0.8f),
 		                            Quaternion.Euler(270, 0, 0)) as GameObject;
-		go.transform.parent = transform;
-		saezuriParticle = go.GetComponent (typeof (ParticleSystem)) as ParticleSystem;
+		particleObj.transform.parent = transform;
+		saezuriParticle = particleObj.GetComponent (typeof (ParticleSystem)) as ParticleSystem;
 
-		go = null;
+		particleObj = null;
 
 		StartCoroutine(init());
 	}

@@ -15,10 +15,10 @@ public class Ficedula_narcissina : BirdController
 	/// shared init coroutine.
 	/// </summary>
 	public override void Start(){
-		GameObject gameObject = Instantiate(Resources.Load("Particle/PeckPrefab"), transform.position + new Vector3(0, 0.8f, 0.8f), Quaternion.Euler(270, 0, 0)) as GameObject;
-        gameObject.transform.parent = transform;
-        peckParticle = gameObject.GetComponent(typeof(ParticleSystem)) as ParticleSystem;
-		gameObject = null;
+		GameObject particleObj = Instantiate(Resources.Load("Particle/PeckPrefab"), transform.position + new Vector3(0, 0.8f, 0.8f), Quaternion.Euler(270, 0, 0)) as GameObject;
+        particleObj.transform.parent = transform;
+        peckParticle = particleObj.GetComponent(typeof(ParticleSystem)) as ParticleSystem;
+		particleObj = null;
 		
 		StartCoroutine(init());
 	}
@@ -28,9 +28,9 @@ public class Ficedula_narcissina : BirdController
 			yield break;
 		}
 		ii = gameController.GetComponent (typeof(ItemInventory)) as ItemInventory;
-		// Only attempts the butterfly catch when item 8 count exceeds 1, and even then only one
-		// time in six; otherwise it plays the plain eat animation.
-		if(ii.itemInventory[8] <= 1 || Random.Range (0, 6) > 0){
+		// Only attempts the butterfly catch once the bush is bought (stage 2), and even then only
+		// one time in six; otherwise it plays the plain eat animation.
+		if(ii.itemInventory[(int)InventoryItem.BUSH] <= 1 || Random.Range (0, 6) > 0){
 			actionStatus = "Eat";
 			moveDir = Vector3.zero;
 			
@@ -93,7 +93,6 @@ public class Ficedula_narcissina : BirdController
         animation.Play("Flap");
 
         gravity = 0;
-        bool meet = false;
         float dist;
 		Vector3 preyPos;
 		
@@ -125,7 +124,6 @@ public class Ficedula_narcissina : BirdController
                 {
 					peckParticle.Play();
                     moveDir = Vector3.zero;
-                    meet = true;
 
                     isFlying = false;
 					yield return new WaitForSeconds(0.1f);
@@ -205,9 +203,9 @@ public class Ficedula_narcissina : BirdController
 	//this function return new rotation
 	public override Quaternion getLookDirection(Quaternion q, Vector3 axis, Vector3 direction){
         // Rotates q so its axis, taken in q's frame, lines up with direction.
-        Vector3 right = q * axis;
-        Vector3 vector = Vector3.Cross(right, direction);
-        float angle = Vector3.Angle(right, direction);
-        return Quaternion.AngleAxis(angle, vector) * q;
+        Vector3 rotatedAxis = q * axis;
+        Vector3 cross = Vector3.Cross(rotatedAxis, direction);
+        float angle = Vector3.Angle(rotatedAxis, direction);
+        return Quaternion.AngleAxis(angle, cross) * q;
     }
 }

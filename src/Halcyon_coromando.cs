@@ -42,8 +42,6 @@ public class Halcyon_coromando : BirdController {
 		gravity = 0;
 		moveDir = transform.TransformDirection(Vector3.forward * 8);
 		
-		float dist = 0f;
-		
 		yield return StartCoroutine(Dive());
 		
 		//KeepBack

@@ -177,9 +177,9 @@ public class Picus_awokera : BirdController {
 	}
 		
 	public override Quaternion getLookDirection(Quaternion q, Vector3 axis, Vector3 direction) {
-		Vector3 c = q * axis;
-		Vector3 p = Vector3.Cross(c, direction);
-		float angle = Vector3.Angle(c, direction);
-		return Quaternion.AngleAxis(angle, p) * q;
+		Vector3 rotatedAxis = q * axis;
+		Vector3 cross = Vector3.Cross(rotatedAxis, direction);
+		float angle = Vector3.Angle(rotatedAxis, direction);
+		return Quaternion.AngleAxis(angle, cross) * q;
 	}
 }

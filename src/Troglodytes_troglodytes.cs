@@ -14,11 +14,11 @@ public class Troglodytes_troglodytes : BirdController {
 	/// </summary>
 	public override void Start() {
         // パーティクルロード
-        GameObject temp = (GameObject)Instantiate(Resources.Load("Particle/SaezuriPrefab", typeof(GameObject)),
+        GameObject particleObj = (GameObject)Instantiate(Resources.Load("Particle/SaezuriPrefab", typeof(GameObject)),
             transform.position + new Vector3(0, 0.8f, 0.8f), Quaternion.Euler(270, 0, 0));
-        temp.transform.parent = this.transform;
-        saezuriParticle = (ParticleSystem)temp.GetComponent(typeof(ParticleSystem));
-        temp = null;
+        particleObj.transform.parent = this.transform;
+        saezuriParticle = (ParticleSystem)particleObj.GetComponent(typeof(ParticleSystem));
+        particleObj = null;
 
         StartCoroutine(init());
 	}
