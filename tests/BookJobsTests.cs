@@ -14,7 +14,7 @@ public class BookJobsTests
 	static bool On(GameObject g) { BoxCollider c = g.GetComponent<BoxCollider>(); return c.enabled && g.activeInHierarchy; }
 
 	[Fact]
-	public void Job07_BookPagesAndAnimatedDetail()
+	public void BookPagesAndAnimatedDetail()
 	{
 		Play.StartInGame("bird_Passer_montanus_C", "2", "birdCount_Passer_montanus_C", "3");
 		Play.Run("wait 1", "click StartButton", "wait 3", "click BookButton", "wait 1");
@@ -51,7 +51,7 @@ public class BookJobsTests
 	}
 
 	[Fact]
-	public void Job08_ShopPurchaseUnlocksFeedBirdAndCap()
+	public void ShopPurchaseUnlocksFeedBirdAndCap()
 	{
 		Play.StartInGame("watchPoint", "2000");
 		Play.Run("wait 1", "click StartButton", "wait 3", "click ItemShopButton", "wait 1");
@@ -80,7 +80,7 @@ public class BookJobsTests
 	}
 
 	[Fact]
-	public void Job09_AchievementBannerAndTrophyList()
+	public void AchievementBannerAndTrophyList()
 	{
 		Play.StartInGame("currentFeed_0", "BREAD_CRUMB", "feedGage", "100", "trophy_Passer_montanus", "3", "trophy_Sturnus_cineraceus", "1");
 		Play.Run("wait 1", "click StartButton", "wait 3");
@@ -103,7 +103,7 @@ public class BookJobsTests
 	}
 
 	[Fact]
-	public void Job13_WallpaperOpensAndDownloads()
+	public void WallpaperOpensAndDownloads()
 	{
 		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 		probe.Start();
@@ -142,7 +142,7 @@ public class BookJobsTests
 	}
 
 	[Fact]
-	public void Job14_ShareButtonsPostAndOpenUrls()
+	public void ShareButtonsPostAndOpenUrls()
 	{
 		Play.StartInGame("bird_Passer_montanus_C", "2", "birdCount_Passer_montanus_C", "3", "trophy_Passer_montanus", "3");
 		Play.Run("wait 1", "click StartButton", "wait 3", "click TrophyButton", "wait 1", "click ButtonTwitter", "click ButtonFacebook");
@@ -156,7 +156,7 @@ public class BookJobsTests
 	}
 
 	[Fact]
-	public void Job17_LastBirdStartsEndingAndExtraBirdsJoinTheBook()
+	public void LastBirdStartsEndingAndExtraBirdsJoinTheBook()
 	{
 		string[] saved = Enumerable.Range(1, 64).SelectMany(i => new[] { "bird_" + (InventoryBird)i, (InventoryBird)i == InventoryBird.Sturnus_cineraceus_M ? "1" : "2" })
 			.Concat(new[] { "currentFeed_0", "BREAD_CRUMB", "feedGage", "100", "trophy_AllBirds", "2" }).ToArray();

@@ -6,7 +6,7 @@ using Xunit;
 public class LaunchTests
 {
 	[Fact]
-	public void Job1_FreshLaunchLoadsTheSaveAndShowsTheTitle()
+	public void FreshLaunchLoadsTheSaveAndShowsTheTitle()
 	{
 		Play.Start();
 		Play.Run("wait 3");
@@ -27,7 +27,7 @@ public class LaunchTests
 
 	/// <summary>The README's example session: its tutorial part, as a player types it.</summary>
 	[Fact]
-	public void Job2_TutorialRunsToTheGame()
+	public void TutorialRunsToTheGame()
 	{
 		Play.Start();
 		string[] session = File.ReadAllLines(Path.Combine(System.AppContext.BaseDirectory, "example.txt"));
