@@ -226,7 +226,6 @@ public class Accipiter_gularis : BirdController {
             
             gravity = 0;
             
-
             yield return StartCoroutine(Dive());
             // 도착지에 도착하면 회전
             yield return new

@@ -47,7 +47,6 @@ public class Alauda_arvensis : BirdController {
 
 		animation.wrapMode = WrapMode.Loop;
 		spacialAnimation ();
-
 		gravity = 0;
 		onpuParticle.Play ();
 		// The climb runs until the bird is at 3.5 height, with no time limit.

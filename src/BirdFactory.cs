@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityScript.Lang;
 using System.Collections;
 
-
 [System.Serializable]
 public class BirdFactory : MonoBehaviour
 {
