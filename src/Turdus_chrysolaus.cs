@@ -19,7 +19,7 @@ public class Turdus_chrysolaus : BirdController
         particleObj.transform.parent = transform;
         saezuriParticle = (ParticleSystem)particleObj.GetComponent(typeof(ParticleSystem));
         particleObj = null;
-        StartCoroutine_Auto(init());
+        StartCoroutine(init());
     }
 
     public override IEnumerator Tweet()
@@ -30,17 +30,17 @@ public class Turdus_chrysolaus : BirdController
         // at most tweetRate and below 0.9.
         if (actRnd > status.tweetRate)
         {
-            yield return StartCoroutine_Auto(Habit());
+            yield return StartCoroutine(Habit());
             yield break;
         }
         // At spot gt9 the special song plays with probability min(tweetRate, 0.9); e.g. tweetRate
         // 0.5 gives 0.5.
         if (actRnd < 0.9f && hitTarget.name == "gt9")
         {
-            yield return StartCoroutine_Auto(SpecialTweet());
+            yield return StartCoroutine(SpecialTweet());
             yield break;
         }
-        yield return StartCoroutine_Auto(TweetAction());
+        yield return StartCoroutine(TweetAction());
         yield return null;
     }
 
@@ -51,9 +51,9 @@ public class Turdus_chrysolaus : BirdController
         trophyController.Turdus_chrysolaus(true);
         for (int cnt = 0; cnt < 3; cnt++)
         {
-            yield return StartCoroutine_Auto(SpecialAction());
+            yield return StartCoroutine(SpecialAction());
             yield return new WaitForSeconds(0.5f);
-            yield return StartCoroutine_Auto(Turn());
+            yield return StartCoroutine(Turn());
         }
         yield return null;
     }

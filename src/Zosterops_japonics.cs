@@ -20,7 +20,7 @@ public class Zosterops_japonics : BirdController
         // birdFolder is the parent holding every bird, so searchBuddy scans all siblings,
         // including this bird.
         birdFolder = transform.parent.gameObject;
-        StartCoroutine_Auto(init());
+        StartCoroutine(init());
     }
 
     public override void OnCustomTrigger(Collider other)
@@ -66,7 +66,7 @@ public class Zosterops_japonics : BirdController
             print(pos + "/" + (other.transform.parent).tag);
             // Branches whose parent is tagged Rock never start a buddy search.
             if ((other.transform.parent).tag != "Rock")
-                StartCoroutine_Auto(searchBuddy());
+                StartCoroutine(searchBuddy());
         }
         else
         {
@@ -100,7 +100,7 @@ public class Zosterops_japonics : BirdController
                 {
                     if (buddyTarget == "bt" + (pos + 1))
                     {
-                        yield return StartCoroutine_Auto(MoveSide(1));
+                        yield return StartCoroutine(MoveSide(1));
                         // The search stops at the first matching neighbour, so at most one
                         // sideways move starts.
                         break;
@@ -110,7 +110,7 @@ public class Zosterops_japonics : BirdController
                 {
                     if (buddyTarget == "bt" + (pos - 1))
                     {
-                        yield return StartCoroutine_Auto(MoveSide(-1));
+                        yield return StartCoroutine(MoveSide(-1));
                         break;
                     }
                 }
@@ -118,14 +118,14 @@ public class Zosterops_japonics : BirdController
                 {
                     if (buddyTarget == "bt" + (pos + 1))
                     {
-                        yield return StartCoroutine_Auto(MoveSide(1));
+                        yield return StartCoroutine(MoveSide(1));
                         break;
                     }
                     else
                     {
                         if (buddyTarget == "bt" + (pos - 1))
                         {
-                            yield return StartCoroutine_Auto(MoveSide(-1));
+                            yield return StartCoroutine(MoveSide(-1));
                             break;
                         }
                     }

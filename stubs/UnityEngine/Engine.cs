@@ -313,7 +313,6 @@ namespace UnityEngine
 		[NonSerialized] internal bool awoken, started;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.Start(this, routine); }
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return Engine.Start(this, routine); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 		/// <summary>Runs the named method; one returning IEnumerator runs as a coroutine.</summary>
 		public Coroutine StartCoroutine(string methodName, object value)
