@@ -185,14 +185,14 @@ public class TrophyController : MonoBehaviour
 						}
 
 						//スズメなら止まっている場所を確認する
-						string tmpTarget = b [i].getHitTarget ();
+						string hitTarget = b [i].getHitTarget ();
 						//木以外にいるならスルー
-						if (tmpTarget != "bt0" &&
-						    tmpTarget != "bt1" &&
-						    tmpTarget != "bt2" &&
-						    tmpTarget != "bt3" &&
-						    tmpTarget != "bt4" &&
-						    tmpTarget != "bt5") {
+						if (hitTarget != "bt0" &&
+						    hitTarget != "bt1" &&
+						    hitTarget != "bt2" &&
+						    hitTarget != "bt3" &&
+						    hitTarget != "bt4" &&
+						    hitTarget != "bt5") {
 								continue;
 						}
 
@@ -426,41 +426,41 @@ public class TrophyController : MonoBehaviour
 						}
 
 						//止まっている場所を取得
-						string tmpTarget = b [i].getHitTarget ();
+						string hitTarget = b [i].getHitTarget ();
 						//それぞれの横木にいれば真
 
 
-						if (tmpTarget == "bt0") { //bt0
+						if (hitTarget == "bt0") { //bt0
 								zArray [0] = true;
 								if (zArray [1]) {   //bt1
 										zosFlg = true;
 										break;
 								}
-						} else if (tmpTarget == "bt1") {      //bt1
+						} else if (hitTarget == "bt1") {      //bt1
 								zArray [1] = true;
 								if (zArray [0]) {   //bt0
 										zosFlg = true;
 										break;
 								}
-						} else if (tmpTarget == "bt2") {      //bt2
+						} else if (hitTarget == "bt2") {      //bt2
 								zArray [2] = true;
 								if (zArray [3]) {   //bt3
 										zosFlg = true;
 										break;
 								}
-						} else if (tmpTarget == "bt3") {      //bt3
+						} else if (hitTarget == "bt3") {      //bt3
 								zArray [3] = true;
 								if (zArray [2] || zArray [4]) {   //bt2 or bt4
 										zosFlg = true;
 										break;
 								}
-						} else if (tmpTarget == "bt4") {      //bt4
+						} else if (hitTarget == "bt4") {      //bt4
 								zArray [4] = true;
 								if (zArray [3] || zArray [5]) {   //bt3 or bt5
 										zosFlg = true;
 										break;
 								}
-						} else if (tmpTarget == "bt5") {      //bt5
+						} else if (hitTarget == "bt5") {      //bt5
 								zArray [5] = true;
 								if (zArray [4]) {   //bt4
 										zosFlg = true;
