@@ -160,10 +160,9 @@ public class Aegithalos_caudatus : BirdController {
 	public override Quaternion getLookDirection( Quaternion q, Vector3 axis, Vector3 direction )
 	{
 		Vector3 v = q * axis;
-		Vector3 c = Vector3.Cross( v, direction );
+		Vector3 cross = Vector3.Cross( v, direction );
 		float angle = Vector3.Angle( v, direction );
-		Quaternion quaternion = Quaternion.AngleAxis( angle, c );
 
-		return quaternion * q;
+		return Quaternion.AngleAxis( angle, cross ) * q;
 	}
 }

@@ -155,12 +155,9 @@ public class Dendrocopos_kizuki : BirdController{
 	}
 
 	public override Quaternion getLookDirection (Quaternion q, Vector3 axis, Vector3 direction) {
-		Vector3 rotatedAxis;
-		Vector3 cross;
-		float angle;
-		rotatedAxis = q * axis;
-		cross = Vector3.Cross (rotatedAxis, direction);
-		angle = Vector3.Angle (rotatedAxis, direction);
+		Vector3 rotatedAxis = q * axis;
+		Vector3 cross = Vector3.Cross (rotatedAxis, direction);
+		float angle = Vector3.Angle (rotatedAxis, direction);
 		return Quaternion.AngleAxis (angle, cross) * q;
 	}
 }

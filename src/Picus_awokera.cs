@@ -93,13 +93,13 @@ public class Picus_awokera : BirdController {
 		while (isFlying) {
 			dist = Vector3.Distance(hoveringPos, this.transform.position);
 			if (dist <= 1.2f) {
-				Quaternion temp = this.transform.localRotation;
+				Quaternion upright = this.transform.localRotation;
 				// Zeroing the x and z quaternion parts keeps mostly the yaw so the bird levels out
 				// as it arrives.
-				temp.x = Quaternion.identity.x;
-				temp.z = Quaternion.identity.z;
+				upright.x = Quaternion.identity.x;
+				upright.z = Quaternion.identity.z;
 				this.animation.wrapMode = WrapMode.Loop;
-				controller.transform.localRotation = Quaternion.Lerp (this.transform.localRotation, temp, Time.deltaTime * 20);
+				controller.transform.localRotation = Quaternion.Lerp (this.transform.localRotation, upright, Time.deltaTime * 20);
 				
 				// do SpecialAction
 				if (dist <= 0.2f) {
@@ -149,11 +149,11 @@ public class Picus_awokera : BirdController {
 
 			if (dist <= 1.2f){
 				this.gameObject.layer = 10;
-				Quaternion temp = this.transform.localRotation;
-				temp.x = Quaternion.identity.x;
-				temp.z = Quaternion.identity.z;
+				Quaternion upright = this.transform.localRotation;
+				upright.x = Quaternion.identity.x;
+				upright.z = Quaternion.identity.z;
 				controller.transform.localRotation = 
-					Quaternion.Lerp(this.transform.localRotation, temp, Time.deltaTime*12);
+					Quaternion.Lerp(this.transform.localRotation, upright, Time.deltaTime*12);
 				// Each frame removes 2*deltaTime of the speed, so the approach slows smoothly
 				// instead of stopping.
 				moveDir -= (moveDir * Time.deltaTime) * 2;

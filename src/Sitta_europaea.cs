@@ -198,8 +198,8 @@ public class Sitta_europaea : BirdController
 	
 	public override Quaternion getLookDirection(Quaternion q, Vector3 axis, Vector3 direction){
     	Vector3 quaternionAxis = q * axis;
-    	Vector3 vector= Vector3.Cross(quaternionAxis,direction);
+    	Vector3 cross= Vector3.Cross(quaternionAxis,direction);
     	float angle = Vector3.Angle(quaternionAxis,direction);
-    	return Quaternion.AngleAxis (angle,vector) * q;
+    	return Quaternion.AngleAxis (angle,cross) * q;
  	}
 }
