@@ -203,7 +203,7 @@ public class BirdController : MonoBehaviour
  		newRotation.x = Quaternion.identity.x;
  		controller.transform.localRotation = newRotation; 
  		
- 		newRotation    = controller.transform.localRotation;
+ 		newRotation = controller.transform.localRotation;
  		newRotation.z = Quaternion.identity.z;
  		controller.transform.localRotation = newRotation; 
        			

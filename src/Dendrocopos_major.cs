@@ -22,8 +22,8 @@ public class Dendrocopos_major : BirdController {
 		target = GameObject.FindGameObjectsWithTag("TrunkTarget").Select(g => g.gameObject).OrderByDescending(t => t.transform.position.y).ToArray();
 
 		GameObject particleObj = Instantiate(Resources.Load("Particle/DrummingPrefab"), 
-		                            transform.position + new Vector3(0, 1f, 0.2f),
-		                            Quaternion.Euler(270, 0, 0)) as GameObject;
+		                                     transform.position + new Vector3(0, 1f, 0.2f),
+		                                     Quaternion.Euler(270, 0, 0)) as GameObject;
 		// Parenting keeps the drumming effect at its offset above the bird as it moves.
 		particleObj.transform.parent = transform;
 		drummingParticle = particleObj.GetComponent (typeof (ParticleSystem)) as ParticleSystem;

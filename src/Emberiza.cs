@@ -11,8 +11,8 @@ public class Emberiza : BirdController {
 	//初期化
 	public override void Start () {
 		GameObject particleObj = Instantiate(Resources.Load("Particle/SaezuriPrefab"), 
-		                            transform.position + new Vector3(0, 1.2f, 0.8f),
-		                            Quaternion.Euler(270, 0, 0)) as GameObject;
+		                                     transform.position + new Vector3(0, 1.2f, 0.8f),
+		                                     Quaternion.Euler(270, 0, 0)) as GameObject;
 		particleObj.transform.parent = transform;
 		saezuriParticle = particleObj.GetComponent (typeof (ParticleSystem)) as ParticleSystem;
 

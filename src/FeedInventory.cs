@@ -8,7 +8,8 @@ public class FeedInventory : MonoBehaviour {
 	public InventoryFeed[] feedDataTypes;
 				  
 	public virtual void Awake () {
-		// Holds a count for each InventoryFeed value before the count marker, indexed by their enum order.
+		// Holds a count for each InventoryFeed value before the count marker, indexed by their
+		// enum order.
 		feedInventory = new int[(int)InventoryFeed.COUNT_NUM_FEEDS];
 		
 		//	PlayerPrefsから読み込む

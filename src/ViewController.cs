@@ -169,8 +169,8 @@ public class ViewController : MonoBehaviour {
 		fi = (FeedInventory)this.transform.GetComponent("FeedInventory");
 		feeds = fi.feedInventory;
 
-		// The third tray is usable only when the VAT item has state 2, which is the value setItemTable
-		// treats as bought.
+		// The third tray is usable only when the VAT item has state 2, which is the value
+		// setItemTable treats as bought.
 		if(items[(int)InventoryItem.VAT] == 2){
 			feedButton[2].GetComponent<BoxCollider>().enabled = true;
 			feedDialogButtons[2].GetComponent<BoxCollider>().enabled = true;
@@ -1606,8 +1606,8 @@ public class ViewController : MonoBehaviour {
 		(e.transform.parent.FindChild("OkButton").GetComponent("BoxCollider") as BoxCollider).enabled = false;
 		capturePanel.SetActive (false);
 
-		// The AllBirds trophy at state 3 starts the ending the first time only. The code waits until the
-		// tutorial sets the ending value.
+		// The AllBirds trophy at state 3 starts the ending the first time only. The code waits until
+		// the tutorial sets the ending value.
 		if(trophies[(int)InventoryTrophy.AllBirds] == 3 && gameController.getEnding() == 0){
 			StartCoroutine(((TutorialController)this.transform.GetComponent("TutorialController")).StartTutorial("Ending"));
 			while(gameController.getEnding() == 0)yield return null;
